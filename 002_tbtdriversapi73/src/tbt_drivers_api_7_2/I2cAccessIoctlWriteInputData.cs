@@ -1,0 +1,41 @@
+using System;
+using tbt_drivers_api;
+
+namespace tbt_drivers_api_7_2
+{
+    /// <summary>
+    /// I2C write request for the given port and offset, with the payload bytes sent as a
+    /// length-prefixed vector after the offset.
+    /// </summary>
+    class I2cAccessIoctlWriteInputData : IDriverApiData
+    {
+        public byte[] m_routeString;
+        public UInt32 m_port;
+        public UInt32 m_offset;
+        public byte[] m_data;
+        public UInt32 m_reserved1;
+        public UInt32 m_reserved2;
+        public UInt32 m_reserved3;
+        public UInt32 m_reserved4;
+        public String m_reservedStr1 = "Reserved";
+        public String m_reservedStr2 = "Reserved";
+
+        public I2cAccessIoctlWriteInputData() : base(1) { } // Version 1
+
+        public override bool _Serialize(DriverApiOutputStream outputStream)
+        {
+            return outputStream.WriteField(m_routeString) & outputStream.Write(m_port) & outputStream.Write(m_offset)
+                & outputStream.WriteField(m_data) & outputStream.Write(m_reserved1) & outputStream.Write(m_reserved2)
+                & outputStream.Write(m_reserved3) & outputStream.Write(m_reserved4) & outputStream.Write(m_reservedStr1)
+                & outputStream.Write(m_reservedStr2);
+        }
+
+        public override bool _Deserialize(DriverApiInputStream inputStream)
+        {
+            return inputStream.ReadByteVector(ref m_routeString) & inputStream.Read(ref m_port) & inputStream.Read(ref m_offset)
+                & inputStream.ReadByteVector(ref m_data) & inputStream.Read(ref m_reserved1) & inputStream.Read(ref m_reserved2)
+                & inputStream.Read(ref m_reserved3) & inputStream.Read(ref m_reserved4) & inputStream.Read(ref m_reservedStr1)
+                & inputStream.Read(ref m_reservedStr2) ;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace tbt_drivers_api_7_6
+{
+    /// <summary>
+    /// Copies between raw bytes and blittable structs through unmanaged memory.
+    /// </summary>
+    internal static class Convert
+    {
+        public static T ByteArrayToStructure<T>(byte[] arr)
+        {
+            int length = Marshal.SizeOf<T>();
+            IntPtr ptr = Marshal.AllocHGlobal(length);
+            // Copies exactly SizeOf<T> bytes, so the array must be at least that long; a shorter
+            // one throws before the copy.
+            Marshal.Copy(arr, 0, ptr, length);
+            T convertedObj = Marshal.PtrToStructure<T>(ptr);
+            Marshal.FreeHGlobal(ptr);
+            return convertedObj;
+        }
+
+        public static byte[] StructureToByteArray<T>(T obj)
+        {
+            int length = Marshal.SizeOf<T>();
+            byte[] arr = new byte[length];
+            IntPtr ptr = Marshal.AllocHGlobal(length);
+            // Passing true destroys whatever the new allocation holds before writing the struct.
+            Marshal.StructureToPtr(obj, ptr, true);
+            Marshal.Copy(ptr, arr, 0, length);
+            Marshal.FreeHGlobal(ptr);
+            return arr;
+        }
+    }
+}

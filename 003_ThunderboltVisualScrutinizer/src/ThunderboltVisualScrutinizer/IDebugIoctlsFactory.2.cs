@@ -1,0 +1,27 @@
+namespace ThunderboltVisualScrutinizer
+{
+    /// <summary>
+    /// Makes the request objects for one driver interface version, so callers don't depend on the
+    /// struct layouts of a given version.
+    /// </summary>
+    public interface IDebugIoctlsFactory
+    {
+        void Uninit();
+
+        /// <summary>
+        /// These three take a position in the driver stack; the Ex and tree creators take none.
+        /// </summary>
+        IGetObjectsInfoDescriptionsIoctl CreateGetObjectsInfoDescriptionIoctl(uint driverPosition);
+        IGetObjectInfoIoctl CreateGetObjectInfoIoctl(uint driverPosition);
+        IResetObjectInfoIoctl CreateResetObjectInfoIoctl(uint driverPosition);
+
+        /// <summary>
+        /// Only some interface versions define the tree and Ex requests; the 4.x structs are the
+        /// ones that carry them.
+        /// </summary>
+        IGetObjectsTreeDescriptionsIoctl CreateGetObjectsTreeDescriptionsIoctl();
+
+        IGetObjectInfoIoctlEx CreateGetObjectInfoExIoctl();
+        IResetObjectInfoExIoctl CreateResetObjectInfoExIoctl();
+    }
+}

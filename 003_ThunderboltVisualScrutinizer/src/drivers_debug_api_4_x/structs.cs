@@ -1,0 +1,3 @@
+namespace drivers_debug_api_4_x
+{
+}
