@@ -8,7 +8,7 @@ namespace tbt_drivers_api
     /// Builds Thunderbolt IOCTL codes with buffered transfer. The function number is the base 0x816
     /// plus the given index.
     /// </summary>
-    class TbtIoctlCode : IoctlCode
+    public class TbtIoctlCode : IoctlCode
     {
         // Thunderbolt IOCTLS: https://msdn.microsoft.com/en-us/library/windows/hardware/ff544680(v=vs.85).aspx
         public static readonly UInt32 TBT_FILE_DEVICE = 42;

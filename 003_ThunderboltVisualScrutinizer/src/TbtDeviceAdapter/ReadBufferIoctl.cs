@@ -1,0 +1,47 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace TbtDeviceAdapter
+{
+    /// <summary>
+    /// Sends an IOCTL with no input and reads a reply of a fixed size, opening and closing the
+    /// adapter around it.
+    /// </summary>
+    public class ReadBufferIoctl
+    {
+        private readonly IDeviceAdapter m_adapter;
+        private readonly IoctlCode m_ioctlCode;
+        private readonly int m_size;
+
+        public ReadBufferIoctl(IDeviceAdapter adapter, IoctlCode ioctlCode, int size)
+        {
+            m_adapter = adapter;
+            m_ioctlCode = ioctlCode;
+            m_size = size;
+        }
+
+        /// <summary>
+        /// Returns 0 and the reply in buffer, which the caller frees with Marshal.FreeHGlobal;
+        /// otherwise the error code, with buffer set to IntPtr.Zero.
+        /// </summary>
+        public uint Read(out IntPtr buffer)
+        {
+            buffer = IntPtr.Zero;
+            if (m_adapter.Open() != IDeviceAdapter.ResultCodes.ResultCodesOk)
+                return (uint)m_adapter.GetLastError();
+
+            IntPtr output = Marshal.AllocHGlobal(m_size);
+            bool success = m_adapter.IoControl(m_ioctlCode, IntPtr.Zero, 0, output, (uint)m_size, false);
+            uint status = success ? 0 : (uint)m_adapter.GetLastError();
+            m_adapter.Close();
+            if (!success)
+            {
+                Marshal.FreeHGlobal(output);
+                return status;
+            }
+
+            buffer = output;
+            return 0;
+        }
+    }
+}
