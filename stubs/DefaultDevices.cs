@@ -7,7 +7,7 @@ namespace ThunderboltStubs
     {
         public static IEnumerable<SimulatedDevice> Create()
         {
-            yield break;
+            yield return new SimulatedHostController();
         }
     }
 }

@@ -81,7 +81,7 @@ namespace ThunderboltDriverAssistant
             HostControllerInfo hostControllerInfo = m_proxy.GetHostControllerInfo();
             // Enabled only when the state is valid and not NotSupported. The text assumes no
             // resource is held yet.
-            if((hostControllerInfo.RTD3State.Valid) && (hostControllerInfo.RTD3State.Value != RTD3State.NotSupported))
+            if((hostControllerInfo.RTD3State.Valid) && (hostControllerInfo.RTD3State.Value != Rtd3State.Unsupported))
             {
                 rtd3Button.Enabled = true;
                 rtd3Button.Text = "Disable RTD3";

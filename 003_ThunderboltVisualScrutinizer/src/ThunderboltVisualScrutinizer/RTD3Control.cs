@@ -41,7 +41,7 @@ namespace ThunderboltVisualScrutinizer
                 return;
             }
 
-            if (hostControllerInfo.RTD3State.Value == RTD3State.UNSUPPORTED)
+            if (hostControllerInfo.RTD3State.Value == Rtd3State.Unsupported)
             {
                 m_state = State.Unsupported;
                 return;
