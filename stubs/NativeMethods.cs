@@ -112,7 +112,8 @@ namespace ThunderboltDesktopDeviceAdapter
             int error = target.IoControl(ioControlCode, input, output, out int written);
             if (error != 0)
                 return Fail(error);
-            Marshal.Copy(output, 0, outBuffer, written);
+            if (written > 0)
+                Marshal.Copy(output, 0, outBuffer, written);
             bytesReturned = (uint)written;
             return true;
         }
