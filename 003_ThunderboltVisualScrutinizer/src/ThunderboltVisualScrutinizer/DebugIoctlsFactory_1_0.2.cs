@@ -1,21 +1,13 @@
 namespace ThunderboltVisualScrutinizer
 {
-    using drivers_debug_api;
     using drivers_debug_api_1_0;
     using TbtDeviceAdapter;
 
     /// <summary>
     /// Version 1.0 ioctls need no setup, so Uninit does nothing.
     /// </summary>
-    class DebugIoctlsFactory_1_0 : IDebugIoctlsFactory
+    partial class DebugIoctlsFactory_1_0 : IDebugIoctlsFactory
     {
-        public DebugIoctlsFactory_1_0(IDeviceAdapter deviceAdapter)
-        {
-            this.m_adapter = deviceAdapter;
-        }
-
-        public void Uninit() {}
-
         public IGetLastEvents CreateGetEventsIoctl()
         {
             return new GetLastEventIoctl_1_0(this.m_adapter);
@@ -25,13 +17,6 @@ namespace ThunderboltVisualScrutinizer
         {
             return new GetNumDriversOnStackIoctl(this.m_adapter);
         }
-
-        public IGetObjectInfoIoctl CreateGetObjectInfoIoctl(uint driverPosition)
-        {
-            return new GetObjectInfoIoctl_1_0(this.m_adapter, driverPosition);
-        }
-
-        private IDeviceAdapter m_adapter;
     }
 
     /// <summary>

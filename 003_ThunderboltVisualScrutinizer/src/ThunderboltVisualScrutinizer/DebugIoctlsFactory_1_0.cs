@@ -7,7 +7,7 @@ namespace ThunderboltVisualScrutinizer
     /// Factory for the 1.0 debug interface. No enable token is used, so Uninit has nothing to
     /// release.
     /// </summary>
-    public class DebugIoctlsFactory_1_0: IDebugIoctlsFactory
+    public partial class DebugIoctlsFactory_1_0: IDebugIoctlsFactory
     {
         private TbtDeviceAdapter.IDeviceAdapter m_adapter;
 

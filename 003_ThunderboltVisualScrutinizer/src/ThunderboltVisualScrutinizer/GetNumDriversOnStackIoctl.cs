@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace ThunderboltVisualScrutinizer
 {
-    public class GetNumDriversOnStackIoctl
+    public class GetNumDriversOnStackIoctl : IGetNumDriversOnStack
     {
         TbtDeviceAdapter.IDeviceAdapter m_adapter;
 

@@ -100,31 +100,9 @@ namespace ThunderboltVisualScrutinizer
             m_isValid = true;
         }
 
-        /// <summary>
-        /// Returns the text between the first occurrence of begin and the next occurrence of end,
-        /// or an empty string when end is missing or immediately follows begin.
-        /// </summary>
         private string FindSubString(string begin, string end)
         {
-            if(m_rawDescription.Length < begin.Length || m_rawDescription.Length < end.Length)
-            {
-                return "";
-            }
-
-            var indexOfBegin = m_rawDescription.IndexOf(begin);
-            var startIndex = indexOfBegin + begin.Length;
-
-            var fullStringFromStart = m_rawDescription.Substring(startIndex, m_rawDescription.Length - startIndex);
-
-            var indexOfEnd = fullStringFromStart.IndexOf(end);
-
-            // An index of 0 means an empty value, which callers treat the same as not found.
-            if(indexOfEnd <= 0)
-            {
-                return "";
-            }
-
-            return fullStringFromStart.Substring(0, indexOfEnd);
+            return Utils.FindSubString(m_rawDescription, begin, end);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace ThunderboltVisualScrutinizer
             List<string> descriptions = new List<string>();
             // The ioctl is sent only while the adapter is open, and Close runs only when Open
             // succeeded.
-            if (m_adapter.Open() == IRPProcessingStatus.IRP_PROCESSED)
+            if (m_adapter.Open() == IDeviceAdapter.ResultCodes.ResultCodesOk)
             {
                 var ioctl = m_debugIoctlsFactory.CreateGetObjectsTreeDescriptionsIoctl();
                 if (ioctl != null)

@@ -10,7 +10,6 @@ namespace ThunderboltVisualScrutinizer
     using TbtDeviceAdapter;
     using ThunderboltUwdAdminProxy;
     using ThunderboltUwdProxy;
-    using static drivers_debug_api.DriversDebugApi;
 
     /// <summary>
     /// Wraps one device for the scrutinizer UI. Init must succeed before any view is read; each
@@ -46,7 +45,7 @@ namespace ThunderboltVisualScrutinizer
         /// </summary>
         public bool Init()
         {
-            if (this.m_adapter.Open() == NtStatus.Success)
+            if (this.m_adapter.Open() == IDeviceAdapter.ResultCodes.ResultCodesOk)
             {
                 var version = new GetScrutinizerVersionIoctl(this.m_adapter);
                 this.m_scrutinizerVersion = new SCRUTINIZER_VERSION();
@@ -101,7 +100,7 @@ namespace ThunderboltVisualScrutinizer
         /// </summary>
         public void SaveAllViews(string path)
         {
-            if (this.m_adapter.Open() == NtStatus.Success)
+            if (this.m_adapter.Open() == IDeviceAdapter.ResultCodes.ResultCodesOk)
             {
                 foreach (var factory in this.m_reflectionFactories)
                 {
@@ -189,7 +188,7 @@ namespace ThunderboltVisualScrutinizer
         /// </summary>
         private IDeviceAdapter GetControlDeviceAdapter(IDeviceAdapter adapter)
         {
-            if (adapter.Open() != NtStatus.Success)
+            if (adapter.Open() != IDeviceAdapter.ResultCodes.ResultCodesOk)
             {
                 return adapter;
             }
@@ -238,7 +237,7 @@ namespace ThunderboltVisualScrutinizer
         public List<ObjectInfoReflection> GetObjectInfoReflections()
         {
             List<ObjectInfoReflection> result = new List<ObjectInfoReflection>();
-            if (this.m_adapter.Open() == NtStatus.Success)
+            if (this.m_adapter.Open() == IDeviceAdapter.ResultCodes.ResultCodesOk)
             {
                 foreach (var factory in this.m_reflectionFactories)
                 {

@@ -33,6 +33,8 @@ namespace drivers_debug_api_1_0
         public const ushort TBT_IOCTL_GET_SCRUTINIZER_VERSION = 206;
         public const ushort TBT_IOCTL_ENABLE_SCRUTINIZER = 207;
 
+        public const ushort TBT_IOCTL_DBG_GET_DRIVER_LAST_EVENTS = 212;
+
         /// <summary>
         /// Each wrapper (Write, Read or Any) fixes the transfer direction of the code, so changing
         /// the wrapper changes the resulting control code.
@@ -69,5 +71,8 @@ namespace drivers_debug_api_1_0
             new TbtIoctlCodeRead(TBT_IOCTL_GET_SCRUTINIZER_VERSION);
         public static TbtIoctlCode IOCTL_ENABLE_SCRUTINIZER =
             new TbtIoctlCodeAny(TBT_IOCTL_ENABLE_SCRUTINIZER);
+
+        public static TbtIoctlCode IOCTL_DBG_GET_DRIVER_LAST_EVENTS =
+            new TbtIoctlCodeRead(TBT_IOCTL_DBG_GET_DRIVER_LAST_EVENTS);
     }
 }

@@ -73,6 +73,22 @@ namespace drivers_debug_api_4_x
         public UInt64 token;
     }
 
+    /// <summary>
+    /// The 3.x object info header with the reset flag replaced by retrieveSubInfos; routeLength
+    /// route entries follow it.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct IOCTL_RETRIEVE_OBJECT_INFO_INPUT_HEADER_EX
+    {
+        public SCRUTINIZER_VERSION version;
+        public uint format;
+        public UInt64 routeLength;
+        public uint reserved_0;
+        public byte retrieveSubInfos;
+        public UInt64 token;
+        public UInt64 reserved;
+    }
+
     //////////////////////////////////////////////////////
     ///////Objects Tree
     //////////////////////////////////////////////////////
