@@ -55,14 +55,21 @@ namespace ThunderboltDesktopDeviceAdapter
             }
         }
 
+        /// <summary>
+        /// A request made while the adapter is closed goes through a handle opened for that one
+        /// call.
+        /// </summary>
         public bool IoControl(IoctlCode ioctlCode, IntPtr inputBuffer, uint inputBufferSize, IntPtr outputBuffer, uint outputBufferSize, bool overlapped)
         {
-            if (!NativeMethods.DeviceIoControl(m_handle, ioctlCode.Code, inputBuffer, inputBufferSize, outputBuffer, outputBufferSize, out uint bytesReturned, IntPtr.Zero))
-            {
-                m_lastError = NativeMethods.GetLastWin32Error();
+            bool openedHere = m_refCount == 0;
+            if (openedHere && Open() != IDeviceAdapter.ResultCodes.ResultCodesOk)
                 return false;
-            }
-            return true;
+            bool success = NativeMethods.DeviceIoControl(m_handle, ioctlCode.Code, inputBuffer, inputBufferSize, outputBuffer, outputBufferSize, out uint bytesReturned, IntPtr.Zero);
+            if (!success)
+                m_lastError = NativeMethods.GetLastWin32Error();
+            if (openedHere)
+                Close();
+            return success;
         }
 
         public int GetLastError() => m_lastError;

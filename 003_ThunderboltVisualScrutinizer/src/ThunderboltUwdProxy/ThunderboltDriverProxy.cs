@@ -7,8 +7,7 @@ using TbtDeviceAdapter;
 namespace ThunderboltUwdProxy
 {
     /// <summary>
-    /// Calls into the host controller driver. Each call opens the adapter and closes it again;
-    /// failures give false or null.
+    /// Calls into the host controller driver; failures give false or null.
     /// </summary>
     public class ThunderboltDriverProxy
     {
@@ -38,7 +37,7 @@ namespace ThunderboltUwdProxy
         public HostControllerInfo GetHostControllerInfo()
         {
             IDriverApiData deviceInfo = new tbt_drivers_api_7_14.DeviceInfo();
-            if (!WhileOpen(() => new DeserializableIoctl(m_adapter, IOCTL_GET_DEVICE_INFO, 1024).Retrieve(ref deviceInfo)))
+            if (!new DeserializableIoctl(m_adapter, IOCTL_GET_DEVICE_INFO, 1024).Retrieve(ref deviceInfo))
                 return null;
             return new HostControllerInfo((tbt_drivers_api_7_14.DeviceInfo)deviceInfo);
         }
@@ -47,7 +46,7 @@ namespace ThunderboltUwdProxy
         {
             var request = new tbt_drivers_api_7_7.GetTopologyInfoExInputData { m_retrieveEndPointNvmVersion = true };
             IDriverApiData topologyInfo = new tbt_drivers_api_7_12.TopologyInfo();
-            if (!WhileOpen(() => new DeserializableSerializableIoctl(m_adapter, IOCTL_GET_TOPOLOGY, 1024, 64).Retrieve(request, ref topologyInfo)))
+            if (!new DeserializableSerializableIoctl(m_adapter, IOCTL_GET_TOPOLOGY, 1024, 64).Retrieve(request, ref topologyInfo))
                 return null;
             var topology = new Topology();
             topology.endPoints.AddRange(((tbt_drivers_api_7_12.TopologyInfo)topologyInfo).m_endPoints.Select(endPoint => new EndPointNode(endPoint)));
@@ -56,7 +55,7 @@ namespace ThunderboltUwdProxy
 
         public bool Snapshot()
         {
-            return WhileOpen(() => m_adapter.IoControl(IOCTL_SNAPSHOT, IntPtr.Zero, 0, IntPtr.Zero, 0, false));
+            return m_adapter.IoControl(IOCTL_SNAPSHOT, IntPtr.Zero, 0, IntPtr.Zero, 0, false);
         }
 
         public bool RunPowerCycle()
@@ -94,23 +93,9 @@ namespace ThunderboltUwdProxy
         {
             var request = new tbt_drivers_api_7_7.ReadNvmIoctlInputData { m_routeString = routeString.Value, m_offset = offset, m_length = length };
             IDriverApiData reply = new tbt_drivers_api_7_7.ReadNvmIoctlOutputData();
-            if (!WhileOpen(() => new DeserializableSerializableIoctl(m_adapter, ioctlCode, (int)length + 1024, 64).Retrieve(request, ref reply)))
+            if (!new DeserializableSerializableIoctl(m_adapter, ioctlCode, (int)length + 1024, 64).Retrieve(request, ref reply))
                 return null;
             return ((tbt_drivers_api_7_7.ReadNvmIoctlOutputData)reply).m_data;
-        }
-
-        private bool WhileOpen(Func<bool> request)
-        {
-            if (m_adapter.Open() != IDeviceAdapter.ResultCodes.ResultCodesOk)
-                return false;
-            try
-            {
-                return request();
-            }
-            finally
-            {
-                m_adapter.Close();
-            }
         }
 
         /// <summary>
@@ -126,7 +111,7 @@ namespace ThunderboltUwdProxy
             {
                 if (inputSize > 0)
                     Marshal.StructureToPtr(input, inputBuffer, false);
-                if (!WhileOpen(() => m_adapter.IoControl(ioctlCode, inputBuffer, (uint)inputSize, outputBuffer, (uint)outputSize, false)))
+                if (!m_adapter.IoControl(ioctlCode, inputBuffer, (uint)inputSize, outputBuffer, (uint)outputSize, false))
                     return false;
                 output = Marshal.PtrToStructure<TOutput>(outputBuffer);
                 return true;
