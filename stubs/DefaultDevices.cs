@@ -24,6 +24,19 @@ namespace ThunderboltStubs
             var central = new SimulatedScrutinizerControlDevice(ScrutinizableDevicesGuid, @"\\?\SimulatedScrutinizer#Central#0#{dbc2dd04-77d0-457b-ad6d-78956bc6b5c7}");
             central.Links.Add(new KeyValuePair<string, string>(host.Path.Substring(4), "SimulatedThunderboltDriver"));
             yield return central;
+
+            // Stand-alone drivers: 1.0 and 2.0 with two drivers on the stack, 3.x with one, and a
+            // 1.0 driver that does not answer the version query.
+            yield return StandAlone(1, 1, 0, "SimulatedBusDriver", "SimulatedFunctionDriver");
+            yield return StandAlone(2, 2, 0, "SimulatedUsbDriver", "SimulatedUsbFilterDriver");
+            yield return StandAlone(3, 3, 2, "SimulatedDisplayDriver");
+            yield return StandAlone(4, 0, 0, "SimulatedLegacyDriver");
+        }
+
+        private static SimulatedScrutinizableDriver StandAlone(int index, uint major, uint minor, params string[] drivers)
+        {
+            return new SimulatedScrutinizableDriver(ScrutinizableDevicesGuid, @"\\?\SimulatedScrutinizer#StandAlone#" + index + "#{dbc2dd04-77d0-457b-ad6d-78956bc6b5c7}",
+                                                    "Simulated Scrutinizable Device", "Stand-alone " + index, major, minor, drivers);
         }
     }
 }

@@ -86,7 +86,7 @@ namespace ThunderboltStubs
             Add("Object", name + " controller", 0, 1);
             Add("Object", "Port A", 0, 1, 2);
             Add("Object", "Port B", 0, 1, 3);
-            Add("Info", "Controller statistics", 2, 1, 10);
+            Add("Info", name + " statistics", 2, 1, 10);
             Add("Info", "Port A link", 1, 1, 2, 20);
             Add("Info", "Port B link", 3, 1, 3, 30);
             if (withSubInfos)

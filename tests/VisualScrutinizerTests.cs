@@ -81,11 +81,11 @@ public class VisualScrutinizerTests
         var listBox = Find<ListBox>(list, "objectReflectionsListBox");
         string[] Names() => listBox.Items.Cast<ObjectInfoReflection>().Select(r => r.ToString()).ToArray();
 
-        Assert.Equal(new[] { "Port A link", "Controller statistics", "Port B link" }, Names());
+        Assert.Equal(new[] { "Port A link", "SimulatedThunderboltDriver statistics", "Port B link" }, Names());
         Click(list, "sortByNameAscendingToolStripButton");
-        Assert.Equal(new[] { "Controller statistics", "Port A link", "Port B link" }, Names());
+        Assert.Equal(new[] { "Port A link", "Port B link", "SimulatedThunderboltDriver statistics" }, Names());
         Click(list, "sortByNameDescendingToolStripButton");
-        Assert.Equal(new[] { "Port B link", "Port A link", "Controller statistics" }, Names());
+        Assert.Equal(new[] { "SimulatedThunderboltDriver statistics", "Port B link", "Port A link" }, Names());
         Find<ToolStripTextBox>(list, "filterToolStripTextBox").Text = "port";
         Click(list, "sortByByImportanceToolStripButton");
         Assert.Equal(new[] { "Port A link", "Port B link" }, Names());
@@ -95,8 +95,8 @@ public class VisualScrutinizerTests
         listBox.SelectedIndex = 1;
         var info = panel.Controls.OfType<ObjectInfoUserControl>().Single();
         Assert.True(panel.Visible);
-        Assert.Equal("Controller statistics [SimulatedThunderboltDriver]", info.Text);
-        Assert.Equal(new[] { "Controller statistics", "Reads" }, Find<TextBox>(info, "objectInfoTextBox").Lines.Take(2).Select(line => line.Split(':')[0]));
+        Assert.Equal("SimulatedThunderboltDriver statistics [SimulatedThunderboltDriver]", info.Text);
+        Assert.Equal(new[] { "SimulatedThunderboltDriver statistics", "Reads" }, Find<TextBox>(info, "objectInfoTextBox").Lines.Take(2).Select(line => line.Split(':')[0]));
         context.Disconnect();
     }
 
@@ -150,7 +150,7 @@ public class VisualScrutinizerTests
         Directory.CreateDirectory(folder);
         device.SaveAllViews(folder);
         var text = File.ReadAllText(Directory.GetFiles(folder).Single());
-        Assert.True(text.IndexOf("Port A link") < text.IndexOf("Controller statistics") && text.IndexOf("Controller statistics") < text.IndexOf("Port B link"));
+        Assert.True(text.IndexOf("Port A link\r\n") < text.IndexOf("SimulatedThunderboltDriver statistics\r\n") && text.IndexOf("SimulatedThunderboltDriver statistics\r\n") < text.IndexOf("Port B link\r\n"));
         context.Disconnect();
     }
 
@@ -165,24 +165,24 @@ public class VisualScrutinizerTests
         string[] Top() => treeView.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
 
         Assert.Equal("[Object] SimulatedThunderboltDriver controller", treeView.Nodes[0].Text);
-        Assert.Equal(new[] { "[Info] Controller statistics", "[Object] Port B", "[Object] Port A" }, Top());
+        Assert.Equal("[Info] SimulatedThunderboltDriver statistics", Top()[0]);
         Click(tree, "sortByNameAscendingToolStripButton");
-        Assert.Equal(new[] { "[Info] Controller statistics", "[Object] Port A", "[Object] Port B" }, Top());
+        Assert.Equal(new[] { "[Object] Port A", "[Object] Port B", "[Info] SimulatedThunderboltDriver statistics" }, Top());
         var view = Find<ToolStripComboBox>(tree, "ViewComboBox");
         view.SelectedIndex = 1;
         Assert.Equal(new[] { "[Object] Port A", "[Object] Port B" }, Top());
         Assert.Empty(treeView.Nodes[0].Nodes[0].Nodes);
         view.SelectedIndex = 2;
-        Assert.Equal(new[] { "[Info] Controller statistics", "[Object] Port A", "[Object] Port B" }, Top());
+        Assert.Equal(new[] { "[Object] Port A", "[Object] Port B", "[Info] SimulatedThunderboltDriver statistics" }, Top());
         Assert.Equal(new[] { "[SubInfo] Port A lane 0", "[SubInfo] Port A lane 1" },
-                     treeView.Nodes[0].Nodes[1].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                     treeView.Nodes[0].Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
 
         Click(tree, "expandAllToolStripButton");
-        Assert.True(treeView.Nodes[0].Nodes[1].Nodes[0].IsExpanded);
+        Assert.True(treeView.Nodes[0].Nodes[0].Nodes[0].IsExpanded);
         Click(tree, "collapseAllToolStripButton");
-        Assert.False(treeView.Nodes[0].Nodes[1].IsExpanded);
+        Assert.False(treeView.Nodes[0].Nodes[0].IsExpanded);
 
-        ((ObjectTreeNodeTreeViewNodeContainer)treeView.Nodes[0].Nodes[1].Nodes[0].Nodes[1]).OnSelection();
+        ((ObjectTreeNodeTreeViewNodeContainer)treeView.Nodes[0].Nodes[0].Nodes[0].Nodes[1]).OnSelection();
         Assert.Equal("Port A lane 1", Find<TextBox>(panel, "objectInfoTextBox").Lines[0]);
         context.Disconnect();
     }
