@@ -4,8 +4,7 @@ using System.Runtime.InteropServices;
 namespace TbtDeviceAdapter
 {
     /// <summary>
-    /// Sends an IOCTL with no input and reads a reply of a fixed size, opening and closing the
-    /// adapter around it.
+    /// Sends an IOCTL with no input and reads a reply of a fixed size.
     /// </summary>
     public class ReadBufferIoctl
     {
@@ -26,22 +25,13 @@ namespace TbtDeviceAdapter
         /// </summary>
         public uint Read(out IntPtr buffer)
         {
+            buffer = Marshal.AllocHGlobal(m_size);
+            if (m_adapter.IoControl(m_ioctlCode, IntPtr.Zero, 0, buffer, (uint)m_size, false))
+                return 0;
+
+            Marshal.FreeHGlobal(buffer);
             buffer = IntPtr.Zero;
-            if (m_adapter.Open() != IDeviceAdapter.ResultCodes.ResultCodesOk)
-                return (uint)m_adapter.GetLastError();
-
-            IntPtr output = Marshal.AllocHGlobal(m_size);
-            bool success = m_adapter.IoControl(m_ioctlCode, IntPtr.Zero, 0, output, (uint)m_size, false);
-            uint status = success ? 0 : (uint)m_adapter.GetLastError();
-            m_adapter.Close();
-            if (!success)
-            {
-                Marshal.FreeHGlobal(output);
-                return status;
-            }
-
-            buffer = output;
-            return 0;
+            return (uint)m_adapter.GetLastError();
         }
     }
 }
