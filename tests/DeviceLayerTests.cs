@@ -90,20 +90,20 @@ public class DeviceLayerTests
         var buffer = new byte[200];
         var output = new DriverApiOutputStream(new MemoryStream(buffer));
         Assert.True(output.Write(true) & output.Write((byte)0xAB) & output.Write((ushort)0xBEEF) & output.Write(0xDEADBEEFu)
-                    & output.Write(-5) & output.Write(0x0102030405060708ul) & output.Write("Tbt ✓") & output.Write((string)null)
+                    & output.Write(0x0102030405060708ul) & output.Write("Tbt ✓") & output.Write((string)null)
                     & output.WriteField(new byte[] { 1, 2, 3 }) & output.WriteField(new uint[] { 7, 0xFFFFFFFF }));
         // Little-endian, with 64-bit counts before strings and vectors.
         Assert.Equal(new byte[] { 1, 0xAB, 0xEF, 0xBE, 0xEF, 0xBE, 0xAD, 0xDE }, buffer.Take(8).ToArray());
-        Assert.Equal(1 + 1 + 2 + 4 + 4 + 8 + (8 + 10) + 8 + (8 + 3) + (8 + 8), output.GetLength());
+        Assert.Equal(1 + 1 + 2 + 4 + 8 + (8 + 10) + 8 + (8 + 3) + (8 + 8), output.GetLength());
 
         var input = new DriverApiInputStream(new MemoryStream(buffer, 0, (int)output.GetLength()));
-        bool flag = false; byte b = 0; ushort us = 0; uint ui = 0; int i = 0; ulong ul = 0;
+        bool flag = false; byte b = 0; ushort us = 0; uint ui = 0; ulong ul = 0;
         string text = null, empty = null; byte[] bytes = null; uint[] words = null;
-        Assert.True(input.Read(ref flag) & input.Read(ref b) & input.Read(ref us) & input.Read(ref ui) & input.Read(ref i)
+        Assert.True(input.Read(ref flag) & input.Read(ref b) & input.Read(ref us) & input.Read(ref ui)
                     & input.Read(ref ul) & input.Read(ref text) & input.Read(ref empty) & input.ReadByteVector(ref bytes)
                     & input.ReadUintVector(ref words));
         Assert.True(flag);
-        Assert.Equal((0xAB, (ushort)0xBEEF, 0xDEADBEEFu, -5, 0x0102030405060708ul), (b, us, ui, i, ul));
+        Assert.Equal((0xAB, (ushort)0xBEEF, 0xDEADBEEFu, 0x0102030405060708ul), (b, us, ui, ul));
         Assert.Equal(("Tbt ✓", ""), (text, empty));
         Assert.Equal(new byte[] { 1, 2, 3 }, bytes);
         Assert.Equal(new uint[] { 7, 0xFFFFFFFF }, words);

@@ -9,11 +9,8 @@ namespace OfflineScrutinizer
     {
         public Panel MainPanel { get; } = new Panel();
 
-        public WindbgItemReflectionNode Node { get; }
-
         public WindbgItemUserControl(WindbgItemReflectionNode node)
         {
-            Node = node;
             MainPanel.Dock = DockStyle.Fill;
             Controls.Add(MainPanel);
         }

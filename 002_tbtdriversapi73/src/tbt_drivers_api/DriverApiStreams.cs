@@ -27,7 +27,6 @@ namespace tbt_drivers_api
         public bool Read(ref byte value) { if (!Has(1)) return false; value = m_reader.ReadByte(); return true; }
         public bool Read(ref ushort value) { if (!Has(2)) return false; value = m_reader.ReadUInt16(); return true; }
         public bool Read(ref uint value) { if (!Has(4)) return false; value = m_reader.ReadUInt32(); return true; }
-        public bool Read(ref int value) { if (!Has(4)) return false; value = m_reader.ReadInt32(); return true; }
         public bool Read(ref ulong value) { if (!Has(8)) return false; value = m_reader.ReadUInt64(); return true; }
 
         public bool Read(ref string value)
@@ -90,7 +89,6 @@ namespace tbt_drivers_api
         public bool Write(byte value) { if (!Fits(1)) return false; m_writer.Write(value); return true; }
         public bool Write(ushort value) { if (!Fits(2)) return false; m_writer.Write(value); return true; }
         public bool Write(uint value) { if (!Fits(4)) return false; m_writer.Write(value); return true; }
-        public bool Write(int value) { if (!Fits(4)) return false; m_writer.Write(value); return true; }
         public bool Write(ulong value) { if (!Fits(8)) return false; m_writer.Write(value); return true; }
 
         public bool Write(string value)
