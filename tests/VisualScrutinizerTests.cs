@@ -221,4 +221,62 @@ public class VisualScrutinizerTests
         Assert.Same(Control.DefaultFont, Fonts.GetObjectInfoFont());
         Settings.Default["SaveFilePath"] = SaveFolder;
     }
+
+    [Fact]
+    public void DescriptionsNeedARouteOfTwoTextFormatsAndAnImportance()
+    {
+        var valid = new ObjectInfoDescription("[1,5] [Description: Counters] [Serialized As: Binary,Text] [Importance: 7]");
+        Assert.True(valid.m_isValid);
+        Assert.Equal(("Counters", 5ul, 7u), (valid.m_name, valid.m_uniqueId, valid.m_importance));
+        Assert.Equal(new[] { drivers_debug_api.SerializationType.Text }, valid.m_supportedFormats.ToArray());
+        // A line the description rejects, or fails to parse, makes no reflection.
+        var factory = new ObjectInfoReflectionFactory(0, "driver", "location", new DebugIoctlsFactory_1_0(null));
+        Assert.NotNull(factory.Create("[1,5] [Description: Counters] [Serialized As: Text] [Importance: 7]"));
+        Assert.Null(factory.Create("[5] [Description: Counters] [Serialized As: Text] [Importance: 7]"));
+        Assert.Null(factory.Create("[1,5] [Description: Counters] [Serialized As: Text]"));
+        Assert.Null(factory.Create("[1,5] [Serialized As: Text] [Importance: 7]"));
+        Assert.Null(factory.Create(""));
+        Assert.Equal("", Utils.FindSubString("[Description: ]", "Description: ", "]"));
+    }
+
+    [Fact]
+    public void MoreLinksThanTheFirstBufferHoldsAreAskedForAgain()
+    {
+        var central = SimulatedDevices.Find<SimulatedScrutinizerControlDevice>();
+        var links = central.Links.ToList();
+        for (int i = 0; i < 6; i++)
+            central.Links.Add(new System.Collections.Generic.KeyValuePair<string, string>("SimulatedLink" + i, "Driver" + i));
+        try
+        {
+            var devices = new ThunderboltVisualScrutinizer.ApplicationContext().GetCentralScutinizerDevices();
+            Assert.Equal(7, devices.Count);
+            Assert.Equal("Scrutinizable Device (Driver5)", devices[6].GetFullName());
+        }
+        finally
+        {
+            central.Links.Clear();
+            central.Links.AddRange(links);
+        }
+    }
+
+    [Fact]
+    public void AnInfoLongerThanTheReplyBufferIsReadWhole()
+    {
+        var context = new ThunderboltVisualScrutinizer.ApplicationContext();
+        var device = Connect(context, context.GetStandAloneDevices().Single(a => a.GetDeviceLocation() == "Stand-alone 3"));
+        var driver = SimulatedDevices.FindByPath(@"\\?\SimulatedScrutinizer#StandAlone#3#{dbc2dd04-77d0-457b-ad6d-78956bc6b5c7}");
+        var info = ((SimulatedScrutinizableDriver)driver).Drivers[0].Objects.Single(o => o.Name == "Port B link");
+        var reflection = device.GetObjectInfoReflections().Single(r => r.ToString() == "Port B link");
+        string name = info.Name;
+        info.Name = new string('x', 20000);
+        try
+        {
+            Assert.StartsWith(info.Name + "\r\nReads: ", reflection.RetrieveInfo());
+        }
+        finally
+        {
+            info.Name = name;
+            context.Disconnect();
+        }
+    }
 }

@@ -14,7 +14,7 @@ namespace ThunderboltVisualScrutinizer
 
         /// <summary>
         /// Returns the text between the first occurrence of begin and the next occurrence of end,
-        /// or an empty string when end is missing or immediately follows begin.
+        /// or an empty string when begin or end is missing or end immediately follows begin.
         /// </summary>
         public static string FindSubString(string text, string begin, string end)
         {
@@ -24,6 +24,10 @@ namespace ThunderboltVisualScrutinizer
             }
 
             var indexOfBegin = text.IndexOf(begin);
+            if (indexOfBegin < 0)
+            {
+                return "";
+            }
             var startIndex = indexOfBegin + begin.Length;
 
             var fullStringFromStart = text.Substring(startIndex, text.Length - startIndex);
