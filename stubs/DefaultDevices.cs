@@ -13,13 +13,12 @@ namespace ThunderboltStubs
         public static readonly Guid ScrutinizableDevicesGuid = new Guid("DBC2DD04-77D0-457B-AD6D-78956BC6B5C7");
         public static readonly Guid ControlDevicesGuid = new Guid("5B1C0E2A-7F3D-4A8E-9C21-6D4E8F0A1B3C");
 
-        public const string ControlDevicePath = @"\\?\SimulatedThunderbolt#ControlDevice#0";
-
         public static IEnumerable<SimulatedDevice> Create()
         {
+            // The host controller reports its control device, which speaks debug interface 4.x.
             var host = new SimulatedHostController { ControlDevicePath = @"\\.\SimulatedThunderbolt#ControlDevice#0" };
             yield return host;
-            yield return new SimulatedScrutinizableDriver(ControlDevicesGuid, ControlDevicePath, "Simulated Thunderbolt Control Device", "Control", 4, 1, "SimulatedThunderboltDriver");
+            yield return new SimulatedScrutinizableDriver(ControlDevicesGuid, @"\\?\SimulatedThunderbolt#ControlDevice#0", "Simulated Thunderbolt Control Device", "Control", 4, 1, "SimulatedThunderboltDriver");
 
             var central = new SimulatedScrutinizerControlDevice(ScrutinizableDevicesGuid, @"\\?\SimulatedScrutinizer#Central#0#{dbc2dd04-77d0-457b-ad6d-78956bc6b5c7}");
             central.Links.Add(new KeyValuePair<string, string>(host.Path.Substring(4), "SimulatedThunderboltDriver"));

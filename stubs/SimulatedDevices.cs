@@ -70,12 +70,6 @@ namespace ThunderboltStubs
             }
         }
 
-        public static void Plug(SimulatedDevice device)
-        {
-            lock (s_lock)
-                s_devices.Add(device);
-        }
-
         public static T Find<T>() where T : SimulatedDevice
         {
             lock (s_lock)
