@@ -29,8 +29,7 @@ public class VisualScrutinizerTests
 
     internal static T Find<T>(Control parent, string name) where T : class =>
         parent.Controls.Find(name, true).FirstOrDefault() as T
-        ?? parent.Controls.Find(name, true).Concat(parent.Controls.OfType<Control>().SelectMany(Descendants)).OfType<ToolStrip>()
-                  .SelectMany(strip => strip.Items.Find(name, true)).FirstOrDefault() as T;
+        ?? Descendants(parent).OfType<ToolStrip>().SelectMany(strip => strip.Items.Find(name, true)).FirstOrDefault() as T;
 
     static System.Collections.Generic.IEnumerable<Control> Descendants(Control control) =>
         new[] { control }.Concat(control.Controls.OfType<Control>().SelectMany(Descendants));
