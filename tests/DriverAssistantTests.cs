@@ -61,6 +61,30 @@ public class DriverAssistantTests
     }
 
     [Fact]
+    public void AResourceThePowerCycleLetGoOfDoesNotStopTheNextConnection()
+    {
+        using (var form = new MainForm())
+        {
+            form.Show();
+            var devices = (ToolStripMenuItem)form.MainMenuStrip.Items.Find("devicesToolStripMenuItem", false).Single();
+            ToolStripItem Item(string text) => devices.DropDownItems.Cast<ToolStripItem>().Single(item => item.Text.StartsWith(text));
+            Item("Connect ").PerformClick();
+            var button = (Button)form.Controls.Find("rtd3Button", true).Single();
+            button.PerformClick();
+            Assert.True(Proxy().RunPowerCycle());
+            // The return fails at Disconnect; the next connection starts with nothing held.
+            Item("Disconnect").PerformClick();
+            Item("Connect ").PerformClick();
+            Assert.Equal("Disable RTD3", button.Text);
+            button.PerformClick();
+            Assert.Single(Host.HeldRtd3Resources);
+            button.PerformClick();
+            Assert.Empty(Host.HeldRtd3Resources);
+            form.Disconnect();
+        }
+    }
+
+    [Fact]
     public void Rtd3ResourceIsReturnedOnlyWithTheIdIssued()
     {
         var proxy = Proxy();

@@ -40,7 +40,8 @@ public class StandAloneScrutinizerTests
         var folder = Path.Combine(VisualScrutinizerTests.SaveFolder, location);
         Directory.CreateDirectory(folder);
         device.SaveAllViews(folder);
-        Assert.Equal(drivers.Length, Directory.GetFiles(folder).Length);
+        // One file per driver, named after it, even within the same second.
+        Assert.Equal(drivers.OrderBy(d => d), Directory.GetFiles(folder).Select(f => Path.GetFileName(f).Split(' ')[0]).OrderBy(n => n));
         Assert.Equal(0, adapter.GetRefCount());
         Assert.True(context.Disconnect());
     }

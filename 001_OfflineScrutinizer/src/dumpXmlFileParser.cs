@@ -47,13 +47,14 @@ namespace OfflineScrutinizer
                 try
                 {
                     var xmlSerializer = new XmlSerializer(typeof(WindbgItem));
-                    Root?.Dispose();
                     // DTDs are skipped and no external resources are fetched while reading.
                     var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
                     using (var reader = XmlReader.Create(stream, settings))
                     {
-                        // Root is assigned only when the whole document deserializes.
-                        Root = (WindbgItem)xmlSerializer.Deserialize(reader);
+                        // Root is released and replaced only when the whole document deserializes.
+                        var root = (WindbgItem)xmlSerializer.Deserialize(reader);
+                        Root?.Dispose();
+                        Root = root;
                     }
                 }
                 catch (Exception err)

@@ -69,10 +69,14 @@ namespace ThunderboltDriverAssistant
 
             if (m_deviceAdapter != null)
             {
-                // The proxy wraps this adapter, so it is dropped along with it.
+                // The proxy wraps this adapter, so it is dropped along with it, and so is the id
+                // of a resource that could not be returned through it.
                 m_proxy = null;
+                RTD3UniqueId = 0;
                 m_deviceAdapter.Dispose();
                 m_deviceAdapter = null;
+                // Rebuilt without m_deviceAdapter, so the Disconnect entry goes.
+                RefreshDevicesMenu();
             }
         }
 
@@ -185,6 +189,7 @@ namespace ThunderboltDriverAssistant
             topMostForm.TopMost = true;
             // The TopMost owner keeps the prompt above other windows.
             DialogResult result = MessageBox.Show(topMostForm, "Are you Sure ?", "Power Cycle", MessageBoxButtons.YesNo);
+            topMostForm.Dispose();
             
             if(result == DialogResult.Yes)
             {
@@ -207,6 +212,7 @@ namespace ThunderboltDriverAssistant
                     Form topMostForm = new Form();
                     topMostForm.TopMost = true;
                     MessageBox.Show(topMostForm, "Failed to get RTD3 power resource");
+                    topMostForm.Dispose();
                 }
             }
             else
@@ -217,6 +223,7 @@ namespace ThunderboltDriverAssistant
                     Form topMostForm = new Form();
                     topMostForm.TopMost = true;
                     MessageBox.Show(topMostForm, string.Format("Failed to return RTD3 power resource {0}", RTD3UniqueId));
+                    topMostForm.Dispose();
                 }
             }
         }

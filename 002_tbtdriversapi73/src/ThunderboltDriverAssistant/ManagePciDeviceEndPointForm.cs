@@ -10,7 +10,7 @@ namespace ThunderboltDriverAssistant
         TopologyNodeReflection m_endPointInfoReflection;
 
         /// <summary>
-        /// Takes the node once: the property rows show the ToEndPointInfo result captured here,
+        /// The property rows show the ToEndPointInfo result taken here and again at each refresh,
         /// while byte reads go through the reflection object.
         /// </summary>
         public ManagePciDeviceEndPointForm(TopologyNodeReflection reflection)
@@ -82,6 +82,7 @@ namespace ThunderboltDriverAssistant
 
         private void refreshToolStripButton_Click(object sender, EventArgs e)
         {
+            this.m_endPointInfo = this.m_endPointInfoReflection.ToEndPointInfo();
             this.RefreshPropertiesListView();
         }
 
@@ -100,10 +101,9 @@ namespace ThunderboltDriverAssistant
                 return;
             }
 
-            // Negative and zero values stop here because the casts below would wrap them. Values
-            // above UInt32.MaxValue pass and, in an unchecked context, keep only their low 32
-            // bits, so 0x100000010 reads at 0x10.
-            if ((offset < 0) || (length <= 0))
+            // Negative, zero and values above UInt32.MaxValue stop here because the casts below
+            // would wrap them.
+            if ((offset < 0) || (length <= 0) || (offset > UInt32.MaxValue) || (length > UInt32.MaxValue))
             {
                 MessageBox.Show("Invalid offset " + readNvmOffsetTextBox.Text + " or length " + readNvmLengthTextBox.Text);
                 return;
@@ -138,7 +138,7 @@ namespace ThunderboltDriverAssistant
                 return;
             }
 
-            if ((offset < 0) || (length <= 0))
+            if ((offset < 0) || (length <= 0) || (offset > UInt32.MaxValue) || (length > UInt32.MaxValue))
             {
                 MessageBox.Show("Invalid offset " + readNvmOffsetTextBox.Text + " or length " + readNvmLengthTextBox.Text);
                 return;

@@ -16,9 +16,14 @@ namespace ThunderboltDriverAssistant
             m_proxy = proxy;
         }
 
+        /// <summary>
+        /// The end point as the driver reports it now; one no longer connected keeps its last
+        /// values.
+        /// </summary>
         public EndPointNode ToEndPointInfo()
         {
-            return m_node;
+            Topology topology = m_proxy.GetTopology();
+            return topology?.endPoints.Find(node => node.routeString.ToString() == m_node.routeString.ToString()) ?? m_node;
         }
 
         public byte[] ReadNvm(uint offset, uint length)

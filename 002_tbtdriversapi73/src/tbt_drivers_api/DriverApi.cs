@@ -100,6 +100,11 @@ namespace tbt_drivers_api
             m_rawInputBuffer = Marshal.AllocHGlobal(m_inputBufferSize);
         }
 
+        ~DeserializableFixedInputIoctl()
+        {
+            Marshal.FreeHGlobal(m_rawInputBuffer);
+        }
+
         public bool Retrieve(T inputData, ref IDriverApiData outputData, Int32 retries = 10)
         {
             Marshal.StructureToPtr(inputData, m_rawInputBuffer, false);
@@ -137,6 +142,9 @@ namespace tbt_drivers_api
             }
 
             DriverApiInputStream inputStream = Get(retries);
+            // The input made for this call is freed once the driver has answered.
+            Marshal.FreeHGlobal(m_rawInputBuffer);
+            m_rawInputBuffer = IntPtr.Zero;
             if (inputStream == null)
             {
                 return false;

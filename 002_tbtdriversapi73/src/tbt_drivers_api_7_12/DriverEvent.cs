@@ -123,6 +123,7 @@ namespace tbt_drivers_api_7_12
             m_topologyInfo = null;
             m_endPointInfo = null;
             m_interDomainConnectionInfo = null;
+            m_firmwareUpdateCompleteInfo = null;
 
             // Read the code as UInt32 because that is its width on the wire, then cast it to
             // Event.

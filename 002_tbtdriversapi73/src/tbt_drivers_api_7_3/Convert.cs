@@ -18,14 +18,20 @@ namespace tbt_drivers_api_7_3
             // ignored.
             int length = Marshal.SizeOf<T>();
             IntPtr ptr = Marshal.AllocHGlobal(length);
-            // Copying to unmanaged memory first lets PtrToStructure apply the marshalling layout
-            // of T (packing, inline arrays, strings) to the raw bytes.
-            Marshal.Copy(arr, 0, ptr, length);
-            T str = Marshal.PtrToStructure<T>(ptr);
-            // The unmanaged copy is freed here, so the returned value must not point back into it.
-            Marshal.FreeHGlobal(ptr);
-
-            return str;
+            try
+            {
+                // Copying to unmanaged memory first lets PtrToStructure apply the marshalling
+                // layout of T (packing, inline arrays, strings) to the raw bytes.
+                Marshal.Copy(arr, 0, ptr, length);
+                T str = Marshal.PtrToStructure<T>(ptr);
+                return str;
+            }
+            finally
+            {
+                // The unmanaged copy is freed here, also when the copy throws, so the returned
+                // value must not point back into it.
+                Marshal.FreeHGlobal(ptr);
+            }
         }
 
         //
@@ -38,8 +44,8 @@ namespace tbt_drivers_api_7_3
             int length = Marshal.SizeOf<T>();
             byte[] arr = new byte[length];
             IntPtr ptr = Marshal.AllocHGlobal(length);
-            // Passing true for fDeleteOld runs DestroyStructure on the destination before writing.
-            Marshal.StructureToPtr(obj, ptr, true);
+            // The block is fresh, so there is no old structure to destroy before writing.
+            Marshal.StructureToPtr(obj, ptr, false);
             Marshal.Copy(ptr, arr, 0, length);
             // The bytes have already been copied out, so freeing the unmanaged block leaves the
             // returned array untouched.

@@ -67,6 +67,7 @@ namespace tbt_drivers_api_7_3
             m_topologyInfo = null;
             m_endPointInfo = null;
             m_interDomainConnectionInfo = null;
+            m_firmwareUpdateCompleteInfo = null;
 
             uint eventType = 0;
             // The event type is read as a uint and cast without range checking; an unknown value

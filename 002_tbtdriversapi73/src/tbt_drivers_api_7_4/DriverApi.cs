@@ -454,6 +454,7 @@ namespace tbt_drivers_api_7_4
             m_topologyInfo = null;
             m_endPointInfo = null;
             m_interDomainConnectionInfo = null;
+            m_firmwareUpdateCompleteInfo = null;
 
             uint val = 0;
             // Any uint is accepted by the cast, and values outside the enum fall through to the

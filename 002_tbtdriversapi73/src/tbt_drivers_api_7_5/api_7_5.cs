@@ -573,6 +573,7 @@ namespace tbt_drivers_api_7_5
             m_topologyInfo = null;
             m_endPointInfo = null;
             m_interDomainConnectionInfo = null;
+            m_firmwareUpdateCompleteInfo = null;
 
             uint eventId = 0;
 

@@ -12,12 +12,18 @@ namespace tbt_drivers_api_7_6
         {
             int length = Marshal.SizeOf<T>();
             IntPtr ptr = Marshal.AllocHGlobal(length);
-            // Copies exactly SizeOf<T> bytes, so the array must be at least that long; a shorter
-            // one throws before the copy.
-            Marshal.Copy(arr, 0, ptr, length);
-            T convertedObj = Marshal.PtrToStructure<T>(ptr);
-            Marshal.FreeHGlobal(ptr);
-            return convertedObj;
+            try
+            {
+                // Copies exactly SizeOf<T> bytes, so the array must be at least that long; a
+                // shorter one throws before the copy.
+                Marshal.Copy(arr, 0, ptr, length);
+                T convertedObj = Marshal.PtrToStructure<T>(ptr);
+                return convertedObj;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
         }
 
         public static byte[] StructureToByteArray<T>(T obj)
@@ -25,8 +31,8 @@ namespace tbt_drivers_api_7_6
             int length = Marshal.SizeOf<T>();
             byte[] arr = new byte[length];
             IntPtr ptr = Marshal.AllocHGlobal(length);
-            // Passing true destroys whatever the new allocation holds before writing the struct.
-            Marshal.StructureToPtr(obj, ptr, true);
+            // The allocation is new, so nothing in it is destroyed before writing the struct.
+            Marshal.StructureToPtr(obj, ptr, false);
             Marshal.Copy(ptr, arr, 0, length);
             Marshal.FreeHGlobal(ptr);
             return arr;

@@ -485,7 +485,7 @@ namespace tbt_drivers_api_7_6
         {
             // Payload references are reset first so that, after the new payload is read, the one
             // matching m_event is the one set.
-            m_topologyInfo = null; m_endPointInfo = null; m_interDomainConnectionInfo = null;
+            m_topologyInfo = null; m_endPointInfo = null; m_interDomainConnectionInfo = null; m_firmwareUpdateCompleteInfo = null;
             uint n = 0;
             bool b = inputStream.Read(ref n);
             // Any uint is cast to Event without a check. Unlisted values reach the default branch

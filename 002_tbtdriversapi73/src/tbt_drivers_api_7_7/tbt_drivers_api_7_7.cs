@@ -424,6 +424,7 @@ namespace tbt_drivers_api_7_7
             m_topologyInfo = null;
             m_endPointInfo = null;
             m_interDomainConnectionInfo = null;
+            m_firmwareUpdateCompleteInfo = null;
 
             uint eventRaw = 0;
             bool succeeded = inputStream.Read(ref eventRaw);

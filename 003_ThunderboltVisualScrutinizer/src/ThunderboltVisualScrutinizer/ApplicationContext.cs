@@ -33,6 +33,7 @@ namespace ThunderboltVisualScrutinizer
             {
                 m_scrutinizableDevice.Uninit();
                 m_scrutinizableDevice.Dispose();
+                m_scrutinizableDevice = null;
             }
             Disconnect();
         }
@@ -174,8 +175,13 @@ namespace ThunderboltVisualScrutinizer
 
         public bool Disconnect()
         {
-            // The cached device is dropped even when the adapter stays because it is still
-            // referenced.
+            // The cached device is released and dropped even when the adapter stays because it is
+            // still referenced.
+            if (m_scrutinizableDevice != null)
+            {
+                m_scrutinizableDevice.Uninit();
+                m_scrutinizableDevice.Dispose();
+            }
             m_scrutinizableDevice = null;
 
             if (m_activeAdapter != null)
@@ -208,6 +214,7 @@ namespace ThunderboltVisualScrutinizer
                 // A failed Init leaves no cached device, so the next call retries.
                 if (!m_scrutinizableDevice.Init())
                 {
+                    m_scrutinizableDevice.Dispose();
                     m_scrutinizableDevice = null;
                 }
             }

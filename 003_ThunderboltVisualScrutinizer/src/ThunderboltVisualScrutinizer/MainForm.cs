@@ -284,6 +284,7 @@ namespace ThunderboltVisualScrutinizer
             var invalidForm = new Form();
             invalidForm.TopMost = true;
             MessageBox.Show(invalidForm, deviceName + " Disconnected", messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            invalidForm.Dispose();
 
             
             // DeviceRemoved may be raised off the UI thread, so the disconnect, which touches
@@ -300,8 +301,15 @@ namespace ThunderboltVisualScrutinizer
         
         private bool DisconnectActiveAdapter()
         {
+            var adapter = m_applicationContext.GetActiveAdapter();
             if (m_applicationContext.Disconnect())
             {
+                // Added again by the next ConnectAdapter, so one removal runs it once, and never
+                // for an adapter that is no longer the active one.
+                if (adapter != null)
+                {
+                    adapter.DeviceRemoved -= OnMainAdapterDisconnected;
+                }
                 m_objectInfoPanelWrapper.Disable();
                 descriptionsPanel.Controls.Clear();
 

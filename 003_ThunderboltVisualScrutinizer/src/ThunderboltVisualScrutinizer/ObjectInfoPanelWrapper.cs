@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ThunderboltVisualScrutinizer
@@ -24,6 +25,8 @@ namespace ThunderboltVisualScrutinizer
         {
             // Layout is suspended so clearing and hiding cause one relayout.
             m_panel.SuspendLayout();
+            // Removed controls are disposed, which stops their auto refresh.
+            m_panel.Controls.Cast<Control>().ToList().ForEach(control => control.Dispose());
             m_panel.Controls.Clear();
             m_panel.Visible = false;
             m_panel.ResumeLayout();
@@ -35,7 +38,9 @@ namespace ThunderboltVisualScrutinizer
             if (reflection != null)
             {
                 m_panel.SuspendLayout();
-                // Old controls are removed so only one object view is ever docked.
+                // Old controls are removed and disposed so only one object view is ever docked and
+                // refreshing.
+                m_panel.Controls.Cast<Control>().ToList().ForEach(control => control.Dispose());
                 m_panel.Controls.Clear();
                 ObjectInfoUserControl userControlObject = new ObjectInfoUserControl(reflection, m_colorSelector, m_fontSelector, true);
                 m_panel.Controls.Add(userControlObject);

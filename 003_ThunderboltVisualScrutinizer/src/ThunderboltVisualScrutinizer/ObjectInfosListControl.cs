@@ -184,6 +184,8 @@ namespace ThunderboltVisualScrutinizer
             }
             catch (Exception)
             {
+                // A failed refresh leaves the list empty but still answers selections.
+                objectReflectionsListBox.SelectedIndexChanged += ObjectInfosListBox_SelectedIndexChanged;
             }
         }
 

@@ -48,16 +48,22 @@ namespace ThunderboltVisualScrutinizer
         {
             List<string> descriptions = new List<string>();
             // The ioctl is sent only while the adapter is open, and Close runs only when Open
-            // succeeded.
+            // succeeded, also when the request or its decoding throws.
             if (m_adapter.Open() == IDeviceAdapter.ResultCodes.ResultCodesOk)
             {
-                var ioctl = m_debugIoctlsFactory.CreateGetObjectsTreeDescriptionsIoctl();
-                if (ioctl != null)
+                try
                 {
-                    var objectsTreeDescriptionsBufferFromIoctl = ioctl.Get();
-                    descriptions = ParseObjectsTreeDescriptionsBuffer(objectsTreeDescriptionsBufferFromIoctl);
+                    var ioctl = m_debugIoctlsFactory.CreateGetObjectsTreeDescriptionsIoctl();
+                    if (ioctl != null)
+                    {
+                        var objectsTreeDescriptionsBufferFromIoctl = ioctl.Get();
+                        descriptions = ParseObjectsTreeDescriptionsBuffer(objectsTreeDescriptionsBufferFromIoctl);
+                    }
                 }
-                m_adapter.Close();
+                finally
+                {
+                    m_adapter.Close();
+                }
             }
             return descriptions;
         }

@@ -57,7 +57,15 @@ namespace ThunderboltVisualScrutinizer
             // The entries start right after the header bytes, matching the size computed above.
             Marshal.Copy(routeLongArr, 0, inputBuffer + Marshal.SizeOf(header), routeLongArr.Length);
 
-            m_adapter.IoControl(DebugIoctlDefs.IOCTL_DBG_RESET_OBJECT_INFO_EX, inputBuffer, (uint)inputBufferSize, IntPtr.Zero, 0, false);
+            try
+            {
+                m_adapter.IoControl(DebugIoctlDefs.IOCTL_DBG_RESET_OBJECT_INFO_EX, inputBuffer, (uint)inputBufferSize, IntPtr.Zero, 0, false);
+            }
+            finally
+            {
+                // The unmanaged buffer is freed even if the IoControl call throws.
+                Marshal.FreeHGlobal(inputBuffer);
+            }
         }
     }
 }

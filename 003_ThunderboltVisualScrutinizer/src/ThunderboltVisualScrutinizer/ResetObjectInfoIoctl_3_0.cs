@@ -46,7 +46,15 @@ namespace ThunderboltVisualScrutinizer
             }
             Marshal.Copy(routeLongArr, 0, inputBuffer + Marshal.SizeOf(header), routeLongArr.Length);
 
-            m_adapter.IoControl(DebugIoctlDefs.IOCTL_DBG_RESET_OBJECT_INFO, inputBuffer, (uint)inputBufferSize, IntPtr.Zero, 0, false);
+            try
+            {
+                m_adapter.IoControl(DebugIoctlDefs.IOCTL_DBG_RESET_OBJECT_INFO, inputBuffer, (uint)inputBufferSize, IntPtr.Zero, 0, false);
+            }
+            finally
+            {
+                // The unmanaged buffer is freed even if the IoControl call throws.
+                Marshal.FreeHGlobal(inputBuffer);
+            }
         }
     }
 }

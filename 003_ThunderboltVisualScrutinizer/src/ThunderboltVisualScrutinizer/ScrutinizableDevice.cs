@@ -110,22 +110,23 @@ namespace ThunderboltVisualScrutinizer
 
                     try
                     {
-                        // Every file in one call gets a name from the same location and a current
-                        // timestamp, so with several drivers the names can match if the timestamp
-                        // does not change between them.
-                        var fileName = this.m_adapter.GetDeviceLocation() + " " + Utils.CurrentDateAndTime() + ".txt";
+                        // Every file in one call gets a name from its driver, the location and a
+                        // current timestamp, so each driver on the stack has a file of its own.
+                        var fileName = factory.GetName() + " " + this.m_adapter.GetDeviceLocation() + " " + Utils.CurrentDateAndTime() + ".txt";
                         var invalids = Path.GetInvalidFileNameChars();
                         // Strips characters Windows rejects in file names, so a location holding
                         // slashes or colons still gives a usable name.
                         var partOne = new string(fileName.Where(ch => !invalids.Contains(ch)).ToArray());
                         fileName = path + "\\" + partOne;
-                        StreamWriter file = new System.IO.StreamWriter(fileName);
-                        foreach (var i in data)
+                        using (StreamWriter file = new System.IO.StreamWriter(fileName))
                         {
-                            i.AppendToFile(file);
-                        }
+                            foreach (var i in data)
+                            {
+                                i.AppendToFile(file);
+                            }
 
-                        file.Close();
+                            file.Close();
+                        }
                     }
                     catch (Exception e)
                     {

@@ -9,7 +9,7 @@ namespace ThunderboltVisualScrutinizer
         /// </summary>
         public static string CurrentDateAndTime()
         {
-            return DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss-fffffff");
+            return DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss");
         }
 
         /// <summary>
