@@ -127,9 +127,9 @@ namespace tbt_drivers_api_7_12
 
             // Read the code as UInt32 because that is its width on the wire, then cast it to
             // Event.
-            UInt32 eventCill = 0;
-            bool b = inputStream.Read(ref eventCill);
-            m_event = (Event)eventCill;
+            UInt32 eventType = 0;
+            bool b = inputStream.Read(ref eventType);
+            m_event = (Event)eventType;
             b &= inputStream.Read(ref m_reserved1);
             b &= inputStream.Read(ref m_reserved2);
             b &= inputStream.Read(ref m_reserved3);

@@ -23,8 +23,7 @@ namespace tbt_drivers_api_7_3
                 // Copying to unmanaged memory first lets PtrToStructure apply the marshalling
                 // layout of T (packing, inline arrays, strings) to the raw bytes.
                 Marshal.Copy(arr, 0, ptr, length);
-                T str = Marshal.PtrToStructure<T>(ptr);
-                return str;
+                return Marshal.PtrToStructure<T>(ptr);
             }
             finally
             {

@@ -17,8 +17,7 @@ namespace tbt_drivers_api_7_6
                 // Copies exactly SizeOf<T> bytes, so the array must be at least that long; a
                 // shorter one throws before the copy.
                 Marshal.Copy(arr, 0, ptr, length);
-                T convertedObj = Marshal.PtrToStructure<T>(ptr);
-                return convertedObj;
+                return Marshal.PtrToStructure<T>(ptr);
             }
             finally
             {
