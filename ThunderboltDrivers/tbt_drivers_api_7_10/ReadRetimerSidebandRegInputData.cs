@@ -20,7 +20,7 @@ namespace tbt_drivers_api_7_10
         public String m_reservedStr1 = "Reserved";
         public String m_reservedStr2 = "Reserved";
 
-        public ReadRetimerSidebandRegInputData() : base(1) { } // Version 1
+        public ReadRetimerSidebandRegInputData() : base((uint)_eStructVersion.eVersion1) { }
 
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
@@ -54,7 +54,7 @@ namespace tbt_drivers_api_7_10
         public String m_reservedStr1 = "Reserved";
         public String m_reservedStr2 = "Reserved";
 
-        public ReadRetimerSidebandRegOutputData() : base(1) { } // Version 1
+        public ReadRetimerSidebandRegOutputData() : base((uint)_eStructVersion.eVersion1) { }
 
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
@@ -90,7 +90,7 @@ namespace tbt_drivers_api_7_10
         public String m_reservedStr1 = "Reserved";
         public String m_reservedStr2 = "Reserved";
 
-        public WriteRetimerSidebandRegInputData() : base(1) { } // Version 1
+        public WriteRetimerSidebandRegInputData() : base((uint)_eStructVersion.eVersion1) { }
 
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {

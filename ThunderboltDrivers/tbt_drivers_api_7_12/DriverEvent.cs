@@ -23,7 +23,7 @@ namespace tbt_drivers_api_7_12
         public List<EndPointInfo> m_endPoints = new List<EndPointInfo>();
         public List<tbt_drivers_api_7_7.InterDomainConnectionInfo> m_interDomainConnections = new List<tbt_drivers_api_7_7.InterDomainConnectionInfo>();
 
-        public TopologyInfo() : base(3) { } // Version 3
+        public TopologyInfo() : base((uint)_eStructVersion.eVersion3) { }
 
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
@@ -114,7 +114,7 @@ namespace tbt_drivers_api_7_12
         public tbt_drivers_api_7_7.InterDomainConnectionInfo m_interDomainConnectionInfo;
         public tbt_drivers_api_7_7.FirmwareUpdateCompleteInfo m_firmwareUpdateCompleteInfo;
 
-        public DriverEvent() : base(4) { } // Version 4
+        public DriverEvent() : base((uint)_eStructVersion.eVersion4) { }
 
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
@@ -254,7 +254,7 @@ namespace tbt_drivers_api_7_12
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public EndPointInfo() : base(5) { } // Version 5
+        public EndPointInfo() : base((uint)_eStructVersion.eVersion5) { }
 
         /// <summary>
         /// The base part is read first, because the driver sends the shared node fields before the

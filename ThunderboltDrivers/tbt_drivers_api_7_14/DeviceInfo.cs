@@ -66,7 +66,7 @@ namespace tbt_drivers_api_7_14
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public DeviceInfo() : base(3) { }
+        public DeviceInfo() : base((uint)_eStructVersion.eVersion3) { }
         /// <summary>
         /// Always false, because this structure is never sent to the driver.
         /// </summary>

@@ -19,7 +19,7 @@ namespace tbt_drivers_api_7_15
         public String m_reservedStr1 = "Reserved";
         public String m_reservedStr2 = "Reserved";
         
-        public ToggleHpdForRetimerInputData() : base(1) { } // Version 1
+        public ToggleHpdForRetimerInputData() : base((uint)_eStructVersion.eVersion1) { }
 
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {

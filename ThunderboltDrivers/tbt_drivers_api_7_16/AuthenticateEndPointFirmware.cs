@@ -37,7 +37,7 @@ namespace tbt_drivers_api_7_16
         /// Base version 2 is passed to IDriverApiData and goes with this field layout; change the
         /// layout and the version together.
         /// </summary>
-        public FirmwareUpdateStatusOutput() : base(2) { }
+        public FirmwareUpdateStatusOutput() : base((uint)_eStructVersion.eVersion2) { }
 
         /// <summary>
         /// Fields are read in wire order. The non-short-circuit &amp; still tries every read after
@@ -73,7 +73,7 @@ namespace tbt_drivers_api_7_16
         public string m_reservedStr1 = "Reserved";
         public string m_reservedStr2 = "Reserved";
 
-        public AuthenticateEndPointFirmwareInput() : base(1) { } // Version 1
+        public AuthenticateEndPointFirmwareInput() : base((uint)_eStructVersion.eVersion1) { }
 
         /// <summary>
         /// WriteField writes the route string as a length-prefixed vector, which ReadByteVector in

@@ -19,7 +19,7 @@ namespace tbt_drivers_api_7_2
         public String m_reservedStr1 = "Reserved";
         public String m_reservedStr2 = "Reserved";
 
-        public ReadNvmIoctlInputData() : base(1) { } // Version 1
+        public ReadNvmIoctlInputData() : base((uint)_eStructVersion.eVersion1) { }
 
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
@@ -51,7 +51,7 @@ namespace tbt_drivers_api_7_2
         public String m_reservedStr1 = "Reserved";
         public String m_reservedStr2 = "Reserved";
 
-        public ReadNvmIoctlOutputData() : base(1) { } // Version 1
+        public ReadNvmIoctlOutputData() : base((uint)_eStructVersion.eVersion1) { }
 
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {

@@ -40,7 +40,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public ApprovePciDeviceConnectionData() : base(3)
+        public ApprovePciDeviceConnectionData() : base((uint)_eStructVersion.eVersion3)
         {
             // The type must be set before serializing, since the base header writes it first.
             m_type = Type.PciDeviceConnectionConfig;

@@ -80,7 +80,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public DeviceInfo() : base(3)
+        public DeviceInfo() : base((uint)_eStructVersion.eVersion3)
         {
         }
 

@@ -53,7 +53,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public DriverEvent() : base(4)
+        public DriverEvent() : base((uint)_eStructVersion.eVersion4)
         {
         }
 

@@ -96,7 +96,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public EndPointInfo() : base(5)
+        public EndPointInfo() : base((uint)_eStructVersion.eVersion5)
         {
         }
 

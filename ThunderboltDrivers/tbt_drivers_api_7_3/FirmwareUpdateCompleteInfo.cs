@@ -40,7 +40,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public FirmwareUpdateCompleteInfo() : base(1)
+        public FirmwareUpdateCompleteInfo() : base((uint)_eStructVersion.eVersion1)
         {
         }
 

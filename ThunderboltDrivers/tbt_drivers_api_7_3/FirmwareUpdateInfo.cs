@@ -29,7 +29,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public FirmwareUpdateInfo() : base(2)
+        public FirmwareUpdateInfo() : base((uint)_eStructVersion.eVersion2)
         {
         }
 
@@ -71,7 +71,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public FirmwareUpdateStatusInput() : base(1)
+        public FirmwareUpdateStatusInput() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -128,7 +128,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public FirmwareUpdateStatusOutput() : base(2)
+        public FirmwareUpdateStatusOutput() : base((uint)_eStructVersion.eVersion2)
         {
         }
 

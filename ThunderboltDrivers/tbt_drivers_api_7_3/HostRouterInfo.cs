@@ -45,7 +45,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public HostRouterInfo() : base(5)
+        public HostRouterInfo() : base((uint)_eStructVersion.eVersion5)
         {
         }
 

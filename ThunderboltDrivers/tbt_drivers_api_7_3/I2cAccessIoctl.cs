@@ -27,7 +27,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public I2cAccessIoctlReadInputData() : base(1)
+        public I2cAccessIoctlReadInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -91,7 +91,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public I2cAccessIoctlReadOutputData() : base(1)
+        public I2cAccessIoctlReadOutputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -151,7 +151,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public I2cAccessIoctlWriteInputData() : base(1)
+        public I2cAccessIoctlWriteInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 

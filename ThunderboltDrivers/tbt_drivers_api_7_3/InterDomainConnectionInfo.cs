@@ -61,7 +61,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public InterDomainConnectionInfo() : base(4)
+        public InterDomainConnectionInfo() : base((uint)_eStructVersion.eVersion4)
         {
         }
 

@@ -29,7 +29,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public RemoveApprovedConnectionFromAcl() : base(1)
+        public RemoveApprovedConnectionFromAcl() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -85,7 +85,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public ApprovedConnectionInfo() : base(2)
+        public ApprovedConnectionInfo() : base((uint)_eStructVersion.eVersion2)
         {
         }
 
@@ -126,7 +126,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public ApprovedConnectionsList() : base(1)
+        public ApprovedConnectionsList() : base((uint)_eStructVersion.eVersion1)
         {
         }
 

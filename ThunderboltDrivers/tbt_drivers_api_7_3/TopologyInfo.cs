@@ -25,7 +25,7 @@ namespace tbt_drivers_api_7_3
         //
         // Constructor
         //
-        public TopologyInfo() : base(3)
+        public TopologyInfo() : base((uint)_eStructVersion.eVersion3)
         {
         }
 

@@ -65,7 +65,7 @@ namespace tbt_drivers_api_7_4
 
         public string m_reservedStr1, m_reservedStr2;
 
-        public DeviceInfo() : base(3) { }
+        public DeviceInfo() : base((uint)_eStructVersion.eVersion3) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             return false;
@@ -141,7 +141,7 @@ namespace tbt_drivers_api_7_4
         public string m_reservedStr1, m_reservedStr2;
         
 
-        public HostRouterInfo() : base(5) { }
+        public HostRouterInfo() : base((uint)_eStructVersion.eVersion5) { }
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
             // The base prefix must be read first because the stream is strictly sequential.
@@ -206,7 +206,7 @@ namespace tbt_drivers_api_7_4
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
         public string m_reservedStr1, m_reservedStr2;
 
-        public EndPointInfo() : base(5) { }
+        public EndPointInfo() : base((uint)_eStructVersion.eVersion5) { }
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
             // m_uniqueID is read as a length-prefixed byte vector, unlike the raw WriteField used
@@ -271,7 +271,7 @@ namespace tbt_drivers_api_7_4
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
         public string m_reservedStr1, m_reservedStr2;
 
-        public InterDomainConnectionInfo() : base(4) { }
+        public InterDomainConnectionInfo() : base((uint)_eStructVersion.eVersion4) { }
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
             // The flags come before the four byte vectors, in this exact order.
@@ -307,7 +307,7 @@ namespace tbt_drivers_api_7_4
         public List<EndPointInfo> m_endPoints = new List<EndPointInfo>();
         public List<InterDomainConnectionInfo> m_interDomainConnections = new List<InterDomainConnectionInfo> ();
 
-        public TopologyInfo() : base(3) { }
+        public TopologyInfo() : base((uint)_eStructVersion.eVersion3) { }
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
             bool success = true;
@@ -390,7 +390,7 @@ namespace tbt_drivers_api_7_4
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
         public string m_reservedStr1, m_reservedStr2;
 
-        public FirmwareUpdateCompleteInfo() : base(1) { }
+        public FirmwareUpdateCompleteInfo() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             return false;
@@ -446,7 +446,7 @@ namespace tbt_drivers_api_7_4
         public FirmwareUpdateCompleteInfo m_firmwareUpdateCompleteInfo;
 
 
-        public DriverEvent() : base(4) { }
+        public DriverEvent() : base((uint)_eStructVersion.eVersion4) { }
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
             // The payload references are reset so that stale data from a previous event is not
@@ -559,7 +559,7 @@ namespace tbt_drivers_api_7_4
         /// <summary>
         /// The type is fixed here, so the base header always carries PciDeviceConnectionConfig.
         /// </summary>
-        public ApprovePciDeviceConnectionData() : base(3) { m_type = Type.PciDeviceConnectionConfig; }
+        public ApprovePciDeviceConnectionData() : base((uint)_eStructVersion.eVersion3) { m_type = Type.PciDeviceConnectionConfig; }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             return base._Serialize(outputStream) &
@@ -585,7 +585,7 @@ namespace tbt_drivers_api_7_4
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
 
 
-        public RemoveApprovedConnectionFromAcl() : base(1) { }
+        public RemoveApprovedConnectionFromAcl() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             return base._Serialize(outputStream) &
@@ -614,7 +614,7 @@ namespace tbt_drivers_api_7_4
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
         public string m_reservedStr1, m_reservedStr2;
 
-        public ApprovedConnectionInfo() : base(2) { }
+        public ApprovedConnectionInfo() : base((uint)_eStructVersion.eVersion2) { }
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
             return inputStream.ReadByteVector(ref m_uniqueID) &
@@ -639,7 +639,7 @@ namespace tbt_drivers_api_7_4
         public string m_reservedStr1, m_reservedStr2;
         public List<ApprovedConnectionInfo> m_approvedConnections = new List<ApprovedConnectionInfo>();
 
-        public ApprovedConnectionsList() : base(1) { }
+        public ApprovedConnectionsList() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
             bool success = true;
@@ -681,7 +681,7 @@ namespace tbt_drivers_api_7_4
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
         public byte[] m_image;
 
-        public FirmwareUpdateInfo() : base(2) { }
+        public FirmwareUpdateInfo() : base((uint)_eStructVersion.eVersion2) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             // Changing this order breaks the driver's parse of the request.
@@ -708,7 +708,7 @@ namespace tbt_drivers_api_7_4
     {
         public byte[] m_routeString;
 
-        public FirmwareUpdateStatusInput() : base(1) { }
+        public FirmwareUpdateStatusInput() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             return outputStream.WriteField(m_routeString);
@@ -739,7 +739,7 @@ namespace tbt_drivers_api_7_4
         public uint m_bytesWritten;
         public uint m_imageLength;
 
-        public FirmwareUpdateStatusOutput() : base(2) { }
+        public FirmwareUpdateStatusOutput() : base((uint)_eStructVersion.eVersion2) { }
         public override bool _Deserialize(DriverApiInputStream inputStream)
         {
             // This message has no reserved fields, unlike most others.
@@ -761,7 +761,7 @@ namespace tbt_drivers_api_7_4
         public string m_reservedStr1 = "Reserved", m_reservedStr2 = "Reserved";
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
 
-        public I2cAccessIoctlReadInputData() : base(1) { }
+        public I2cAccessIoctlReadInputData() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             // The port, offset and length follow the route string in that order. The matching
@@ -803,7 +803,7 @@ namespace tbt_drivers_api_7_4
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
         public string m_reservedStr1 = "Reserved", m_reservedStr2 = "Reserved";
 
-        public I2cAccessIoctlReadOutputData() : base(1) { }
+        public I2cAccessIoctlReadOutputData() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             return outputStream.WriteField(m_data) &
@@ -838,7 +838,7 @@ namespace tbt_drivers_api_7_4
         public string m_reservedStr1 = "Reserved", m_reservedStr2 = "Reserved";
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
 
-        public I2cAccessIoctlWriteInputData() : base(1) { }
+        public I2cAccessIoctlWriteInputData() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             // The data is placed between the offset and the reserved block, so its length

@@ -31,7 +31,7 @@ namespace tbt_drivers_api_7_4
 
 
         // Constructor
-        public ReadNvmIoctlInputData() : base(1)
+        public ReadNvmIoctlInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -86,7 +86,7 @@ namespace tbt_drivers_api_7_4
 
 
         // Constructor
-        public ReadNvmIoctlOutputData() : base(1)
+        public ReadNvmIoctlOutputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 

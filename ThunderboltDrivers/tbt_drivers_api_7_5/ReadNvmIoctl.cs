@@ -13,7 +13,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1 = "Reserved", m_reservedStr2 = "Reserved";
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
 
-        public ReadNvmIoctlInputData() : base(1) { }
+        public ReadNvmIoctlInputData() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             // The single & evaluates every write even after one fails, so the result is false if
@@ -55,7 +55,7 @@ namespace tbt_drivers_api_7_5
         public uint m_reserved1, m_reserved2, m_reserved3, m_reserved4;
         public string m_reservedStr1 = "Reserved", m_reservedStr2 = "Reserved";
 
-        public ReadNvmIoctlOutputData() : base(1) { }
+        public ReadNvmIoctlOutputData() : base((uint)_eStructVersion.eVersion1) { }
         public override bool _Serialize(DriverApiOutputStream outputStream)
         {
             // The data goes first, so a reader must consume the byte vector before it can reach

@@ -128,7 +128,7 @@ namespace tbt_drivers_api_7_5
         /// <summary>
         /// The base argument is this message's data version.
         /// </summary>
-        public DeviceInfo() : base(3)
+        public DeviceInfo() : base((uint)_eStructVersion.eVersion3)
         {
         }
 
@@ -217,7 +217,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public HostRouterInfo() : base(5)
+        public HostRouterInfo() : base((uint)_eStructVersion.eVersion5)
         {
         }
 
@@ -301,7 +301,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public EndPointInfo() : base(5)
+        public EndPointInfo() : base((uint)_eStructVersion.eVersion5)
         {
         }
 
@@ -378,7 +378,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr2;
 
 
-        public InterDomainConnectionInfo() : base(4)
+        public InterDomainConnectionInfo() : base((uint)_eStructVersion.eVersion4)
         {
         }
 
@@ -421,7 +421,7 @@ namespace tbt_drivers_api_7_5
         public List<EndPointInfo> m_endPoints = new List<EndPointInfo>();
         public List<InterDomainConnectionInfo> m_interDomainConnections = new List<InterDomainConnectionInfo>();
 
-        public TopologyInfo() : base(3)
+        public TopologyInfo() : base((uint)_eStructVersion.eVersion3)
         {
         }
 
@@ -506,7 +506,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public FirmwareUpdateCompleteInfo() : base(1)
+        public FirmwareUpdateCompleteInfo() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -562,7 +562,7 @@ namespace tbt_drivers_api_7_5
         public InterDomainConnectionInfo m_interDomainConnectionInfo;
         public FirmwareUpdateCompleteInfo m_firmwareUpdateCompleteInfo;
 
-        public DriverEvent() : base(4)
+        public DriverEvent() : base((uint)_eStructVersion.eVersion4)
         {
         }
 
@@ -701,7 +701,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1 = "Reserved";
         public string m_reservedStr2 = "Reserved";
 
-        public ApprovePciDeviceConnectionData() : base(3)
+        public ApprovePciDeviceConnectionData() : base((uint)_eStructVersion.eVersion3)
         {
             // The type must be set before serialising, because the base writes it as the first
             // field.
@@ -735,7 +735,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1 = "Reserved";
         public string m_reservedStr2 = "Reserved";
 
-        public RemoveApprovedConnectionFromAcl() : base(1)
+        public RemoveApprovedConnectionFromAcl() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -775,7 +775,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public ApprovedConnectionInfo() : base(2)
+        public ApprovedConnectionInfo() : base((uint)_eStructVersion.eVersion2)
         {
         }
 
@@ -804,7 +804,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr2;
         public List<ApprovedConnectionInfo> m_approvedConnections = new List<ApprovedConnectionInfo>();
 
-        public ApprovedConnectionsList() : base(1)
+        public ApprovedConnectionsList() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -852,7 +852,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1 = "Reserved";
         public string m_reservedStr2 = "Reserved";
 
-        public FirmwareUpdateInfo() : base(2)
+        public FirmwareUpdateInfo() : base((uint)_eStructVersion.eVersion2)
         {
         }
 
@@ -884,7 +884,7 @@ namespace tbt_drivers_api_7_5
     {
         public byte[] m_routeString;
 
-        public FirmwareUpdateStatusInput() : base(1)
+        public FirmwareUpdateStatusInput() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -923,7 +923,7 @@ namespace tbt_drivers_api_7_5
         public uint m_bytesWritten;
         public uint m_imageLength;
 
-        public FirmwareUpdateStatusOutput() : base(2)
+        public FirmwareUpdateStatusOutput() : base((uint)_eStructVersion.eVersion2)
         {
         }
 
@@ -957,7 +957,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1 = "Reserved";
         public string m_reservedStr2 = "Reserved";
 
-        public I2cAccessIoctlReadInputData() : base(1)
+        public I2cAccessIoctlReadInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -1005,7 +1005,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1 = "Reserved";
         public string m_reservedStr2 = "Reserved";
 
-        public I2cAccessIoctlReadOutputData() : base(1)
+        public I2cAccessIoctlReadOutputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -1048,7 +1048,7 @@ namespace tbt_drivers_api_7_5
         public string m_reservedStr1 = "Reserved";
         public string m_reservedStr2 = "Reserved";
 
-        public I2cAccessIoctlWriteInputData() : base(1)
+        public I2cAccessIoctlWriteInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 

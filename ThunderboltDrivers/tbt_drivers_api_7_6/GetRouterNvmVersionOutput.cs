@@ -15,7 +15,7 @@ namespace tbt_drivers_api_7_6
         public string m_reservedStr1 = "Reserved";
         public string m_reservedStr2 = "Reserved";
 
-        public GetRouterNvmVersionOutput() : base(1)
+        public GetRouterNvmVersionOutput() : base((uint)_eStructVersion.eVersion1)
         {
         }
 

@@ -44,7 +44,7 @@ namespace tbt_drivers_api_7_6
         public uint m_reserved4;
         public string m_reservedStr1;
         public string m_reservedStr2;
-        public DeviceInfo() : base((int)_eStructVersion.eVersion3)
+        public DeviceInfo() : base((uint)_eStructVersion.eVersion3)
         {
         }
 
@@ -151,7 +151,7 @@ namespace tbt_drivers_api_7_6
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public HostRouterInfo() : base((int)_eStructVersion.eVersion5) { }
+        public HostRouterInfo() : base((uint)_eStructVersion.eVersion5) { }
 
         override public bool _Deserialize(DriverApiInputStream inputStream)
         {
@@ -236,7 +236,7 @@ namespace tbt_drivers_api_7_6
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public EndPointInfo() : base((int)_eStructVersion.eVersion5) { }
+        public EndPointInfo() : base((uint)_eStructVersion.eVersion5) { }
 
         override public bool _Deserialize(DriverApiInputStream inputStream)
         {
@@ -300,7 +300,7 @@ namespace tbt_drivers_api_7_6
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public InterDomainConnectionInfo() : base((int)_eStructVersion.eVersion4) { }
+        public InterDomainConnectionInfo() : base((uint)_eStructVersion.eVersion4) { }
 
         /// <summary>
         /// Values that m_state may hold. As with EndPointInfo, the raw uint is stored, so unlisted
@@ -356,7 +356,7 @@ namespace tbt_drivers_api_7_6
         public List<EndPointInfo> m_endPoints = new List<EndPointInfo>();
         public List<InterDomainConnectionInfo> m_interDomainConnections = new List<InterDomainConnectionInfo>();
 
-        public TopologyInfo() : base((int)_eStructVersion.eVersion3) { }
+        public TopologyInfo() : base((uint)_eStructVersion.eVersion3) { }
 
         /// <summary>
         /// All three lists are cleared first, so reusing an instance never mixes in nodes from an
@@ -435,7 +435,7 @@ namespace tbt_drivers_api_7_6
         public string m_reservedStr1;
         public string m_reservedStr2;
 
-        public FirmwareUpdateCompleteInfo() : base((int)_eStructVersion.eVersion1) { }
+        public FirmwareUpdateCompleteInfo() : base((uint)_eStructVersion.eVersion1) { }
 
         /// <summary>
         /// This record only comes from the driver, so writing it always fails.
@@ -479,7 +479,7 @@ namespace tbt_drivers_api_7_6
         public InterDomainConnectionInfo m_interDomainConnectionInfo;
         public FirmwareUpdateCompleteInfo m_firmwareUpdateCompleteInfo;
 
-        public DriverEvent() : base((int)_eStructVersion.eVersion4) { }
+        public DriverEvent() : base((uint)_eStructVersion.eVersion4) { }
 
         override public bool _Deserialize(DriverApiInputStream inputStream)
         {
@@ -603,7 +603,7 @@ namespace tbt_drivers_api_7_6
         /// <summary>
         /// The type is set here so that the base header always names this request.
         /// </summary>
-        public ApprovePciDeviceConnectionData() : base((uint)(_eStructVersion.eVersion3))
+        public ApprovePciDeviceConnectionData() : base((uint)_eStructVersion.eVersion3)
         {
             m_type = Type.PciDeviceConnectionConfig;
         }

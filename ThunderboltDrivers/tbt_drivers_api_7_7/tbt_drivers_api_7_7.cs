@@ -27,7 +27,7 @@ namespace tbt_drivers_api_7_7
 
     internal class HostRouterInfo : TopologyNodeInfo
     {
-        public HostRouterInfo() : base(5)
+        public HostRouterInfo() : base((uint)_eStructVersion.eVersion5)
         {
         }
 
@@ -93,7 +93,7 @@ namespace tbt_drivers_api_7_7
     /// </summary>
     internal class EndPointInfo : TopologyNodeInfo
     {
-        public EndPointInfo() : base(5)
+        public EndPointInfo() : base((uint)_eStructVersion.eVersion5)
         {
         }
         public enum State : int
@@ -197,7 +197,7 @@ namespace tbt_drivers_api_7_7
     /// </summary>
     internal class InterDomainConnectionInfo : TopologyNodeInfo
     {
-        public InterDomainConnectionInfo() : base(4)
+        public InterDomainConnectionInfo() : base((uint)_eStructVersion.eVersion4)
         {
         }
 
@@ -255,7 +255,7 @@ namespace tbt_drivers_api_7_7
 
     internal class TopologyInfo : IDriverApiData
     {
-        public TopologyInfo() : base(3)
+        public TopologyInfo() : base((uint)_eStructVersion.eVersion3)
         {
         }
 
@@ -331,7 +331,7 @@ namespace tbt_drivers_api_7_7
 
     internal class FirmwareUpdateCompleteInfo : IDriverApiData
     {
-        public FirmwareUpdateCompleteInfo() : base(1)
+        public FirmwareUpdateCompleteInfo() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -381,7 +381,7 @@ namespace tbt_drivers_api_7_7
 
     internal class DriverEvent : IDriverApiData
     {
-        public DriverEvent() : base(4)
+        public DriverEvent() : base((uint)_eStructVersion.eVersion4)
         {
         }
 
@@ -528,7 +528,7 @@ namespace tbt_drivers_api_7_7
         /// The type is set in the constructor so that the base serializer writes the PCI connection
         /// code.
         /// </summary>
-        public ApprovePciDeviceConnectionData() : base(3)
+        public ApprovePciDeviceConnectionData() : base((uint)_eStructVersion.eVersion3)
         {
             m_type = Type.PciDeviceConnectionConfig;
         }
@@ -571,7 +571,7 @@ namespace tbt_drivers_api_7_7
 
     internal class RemoveApprovedConnectionFromAcl : IDriverApiData
     {
-        public RemoveApprovedConnectionFromAcl() : base(1)
+        public RemoveApprovedConnectionFromAcl() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -604,7 +604,7 @@ namespace tbt_drivers_api_7_7
 
     internal class ApprovedConnectionInfo : IDriverApiData
     {
-        public ApprovedConnectionInfo() : base(2)
+        public ApprovedConnectionInfo() : base((uint)_eStructVersion.eVersion2)
         {
         }
 
@@ -637,7 +637,7 @@ namespace tbt_drivers_api_7_7
     };
     internal class ApprovedConnectionsList : IDriverApiData
     {
-        public ApprovedConnectionsList() : base(1)
+        public ApprovedConnectionsList() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -681,7 +681,7 @@ namespace tbt_drivers_api_7_7
 
     internal class FirmwareUpdateInfo : IDriverApiData
     {
-        public FirmwareUpdateInfo() : base(2)
+        public FirmwareUpdateInfo() : base((uint)_eStructVersion.eVersion2)
         {
         }
 
@@ -720,7 +720,7 @@ namespace tbt_drivers_api_7_7
 
     internal class FirmwareUpdateStatusInput : IDriverApiData
     {
-        public FirmwareUpdateStatusInput() : base(1)
+        public FirmwareUpdateStatusInput() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -739,7 +739,7 @@ namespace tbt_drivers_api_7_7
 
     internal class FirmwareUpdateStatusOutput : IDriverApiData
     {
-        public FirmwareUpdateStatusOutput() : base(2)
+        public FirmwareUpdateStatusOutput() : base((uint)_eStructVersion.eVersion2)
         {
         }
 
@@ -778,7 +778,7 @@ namespace tbt_drivers_api_7_7
 
     internal class I2cAccessIoctlReadInputData : IDriverApiData
     {
-        public I2cAccessIoctlReadInputData() : base(1)
+        public I2cAccessIoctlReadInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -828,7 +828,7 @@ namespace tbt_drivers_api_7_7
 
     internal class I2cAccessIoctlReadOutputData : IDriverApiData
     {
-        public I2cAccessIoctlReadOutputData() : base(1)
+        public I2cAccessIoctlReadOutputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -865,7 +865,7 @@ namespace tbt_drivers_api_7_7
 
     internal class I2cAccessIoctlWriteInputData : IDriverApiData
     {
-        public I2cAccessIoctlWriteInputData() : base(1)
+        public I2cAccessIoctlWriteInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -915,7 +915,7 @@ namespace tbt_drivers_api_7_7
 
     internal class ReadNvmIoctlInputData : IDriverApiData
     {
-        public ReadNvmIoctlInputData() : base(1)
+        public ReadNvmIoctlInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -961,7 +961,7 @@ namespace tbt_drivers_api_7_7
 
     internal class ReadNvmIoctlOutputData : IDriverApiData
     {
-        public ReadNvmIoctlOutputData() : base(1)
+        public ReadNvmIoctlOutputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
@@ -1002,7 +1002,7 @@ namespace tbt_drivers_api_7_7
         /// The type is set so that the base serializer writes the inter-domain control code before
         /// the action.
         /// </summary>
-        public InterDomainConnectionControlData() : base(1)
+        public InterDomainConnectionControlData() : base((uint)_eStructVersion.eVersion1)
         {
             m_type = Type.InterDomainConnectionControl;
         }
@@ -1040,7 +1040,7 @@ namespace tbt_drivers_api_7_7
 
     internal class GetTopologyInfoExInputData : IDriverApiData
     {
-        public GetTopologyInfoExInputData() : base(1)
+        public GetTopologyInfoExInputData() : base((uint)_eStructVersion.eVersion1)
         {
         }
 
