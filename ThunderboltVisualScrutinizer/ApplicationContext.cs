@@ -38,7 +38,7 @@ namespace ThunderboltVisualScrutinizer
             Disconnect();
         }
 
-        private List<IDeviceAdapter> GetScurinizableControlDevices()
+        private List<IDeviceAdapter> GetScrutinizableControlDevices()
         {
             /// \brief Guid used to query the system for scrutinizable device objects
             Guid GuidScrutinizableDevices = new Guid("DBC2DD04-77D0-457B-AD6D-78956BC6B5C7");
@@ -124,12 +124,12 @@ namespace ThunderboltVisualScrutinizer
             }
             return ret;
         }
-        public List<IDeviceAdapter> GetCentralScutinizerDevices()
+        public List<IDeviceAdapter> GetCentralScrutinizerDevices()
         {
             try
             {
                 // Any failure during enumeration returns null rather than a partial list.
-                return GetScurinizableControlDevices();
+                return GetScrutinizableControlDevices();
             } 
             catch(Exception e)
             {

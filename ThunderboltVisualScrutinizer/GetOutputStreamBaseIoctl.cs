@@ -8,12 +8,12 @@ namespace ThunderboltVisualScrutinizer
     public class GetOutputStreamBaseIoctl
     {
         protected TbtDeviceAdapter.IDeviceAdapter m_adapter;
-        protected TbtIoctlCode m_iotclCode;
+        protected TbtIoctlCode m_ioctlCode;
 
         public GetOutputStreamBaseIoctl(TbtDeviceAdapter.IDeviceAdapter adapter, TbtIoctlCode ioctlCode)
         {
             m_adapter = adapter;
-            m_iotclCode = ioctlCode;
+            m_ioctlCode = ioctlCode;
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace ThunderboltVisualScrutinizer
             {
                 IntPtr rawOutputBuffer = Marshal.AllocHGlobal(rawOutputBufferSize);
 
-                if (!m_adapter.IoControl(m_iotclCode, inputBuffer, (uint)inputBufferSize,
+                if (!m_adapter.IoControl(m_ioctlCode, inputBuffer, (uint)inputBufferSize,
                                          rawOutputBuffer, (uint)rawOutputBufferSize, false))
                 {
                     Marshal.FreeHGlobal(rawOutputBuffer);

@@ -34,7 +34,7 @@ namespace ThunderboltVisualScrutinizer
             this.settingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.mainViewFontToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.objectInfoFontToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.selectSaveViesDirectoryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.selectSaveViewsDirectoryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.restoreOriginalSettingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.quitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.scrutinizerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -82,7 +82,7 @@ namespace ThunderboltVisualScrutinizer
             this.settingsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mainViewFontToolStripMenuItem,
             this.objectInfoFontToolStripMenuItem,
-            this.selectSaveViesDirectoryToolStripMenuItem,
+            this.selectSaveViewsDirectoryToolStripMenuItem,
             this.restoreOriginalSettingsToolStripMenuItem});
             this.settingsToolStripMenuItem.Name = "settingsToolStripMenuItem";
             this.settingsToolStripMenuItem.Size = new System.Drawing.Size(116, 22);
@@ -102,12 +102,12 @@ namespace ThunderboltVisualScrutinizer
             this.objectInfoFontToolStripMenuItem.Text = "Object info font";
             this.objectInfoFontToolStripMenuItem.Click += new System.EventHandler(this.objectInfoFontToolStripMenuItem_Click);
             // 
-            // selectSaveViesDirectoryToolStripMenuItem
+            // selectSaveViewsDirectoryToolStripMenuItem
             // 
-            this.selectSaveViesDirectoryToolStripMenuItem.Name = "selectSaveViesDirectoryToolStripMenuItem";
-            this.selectSaveViesDirectoryToolStripMenuItem.Size = new System.Drawing.Size(241, 22);
-            this.selectSaveViesDirectoryToolStripMenuItem.Text = "Select save object info directory";
-            this.selectSaveViesDirectoryToolStripMenuItem.Click += new System.EventHandler(this.selectSaveViesDirectoryToolStripMenuItem_Click);
+            this.selectSaveViewsDirectoryToolStripMenuItem.Name = "selectSaveViewsDirectoryToolStripMenuItem";
+            this.selectSaveViewsDirectoryToolStripMenuItem.Size = new System.Drawing.Size(241, 22);
+            this.selectSaveViewsDirectoryToolStripMenuItem.Text = "Select save object info directory";
+            this.selectSaveViewsDirectoryToolStripMenuItem.Click += new System.EventHandler(this.selectSaveViewsDirectoryToolStripMenuItem_Click);
             // 
             // restoreOriginalSettingsToolStripMenuItem
             // 
@@ -250,7 +250,7 @@ namespace ThunderboltVisualScrutinizer
         private System.Windows.Forms.ToolStripMenuItem mainViewFontToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem deviceToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem scrutinizerToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem selectSaveViesDirectoryToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem selectSaveViewsDirectoryToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem connectStandAloneToolStripMenuItem;
         private System.Windows.Forms.Panel descriptionsPanel;
         private System.Windows.Forms.ToolStripMenuItem useObjectInfoViewToolStripMenuItem;

@@ -38,12 +38,12 @@ namespace ThunderboltVisualScrutinizer
             m_objectInfoPanelWrapper = new ObjectInfoPanelWrapper(m_colorSelector, m_fontSelector, this.mainSplitContainer.Panel2);
 
             RefreshConnectDevicesMenu();
-            var centralScutinizerDevices = m_applicationContext.GetCentralScutinizerDevices();
+            var centralScrutinizerDevices = m_applicationContext.GetCentralScrutinizerDevices();
 
             // if one adapter exists, use it.
-            if ( centralScutinizerDevices.Count() == 1 )
+            if ( centralScrutinizerDevices.Count() == 1 )
             {
-                ConnectAdapter( centralScutinizerDevices.ElementAt(0) );
+                ConnectAdapter( centralScrutinizerDevices.ElementAt(0) );
             }
             else
             {
@@ -139,7 +139,7 @@ namespace ThunderboltVisualScrutinizer
             // handler.
             connectToolStripMenuItem.DropDownItems.Clear();
 
-            foreach (IDeviceAdapter centralAdapter in m_applicationContext.GetCentralScutinizerDevices())
+            foreach (IDeviceAdapter centralAdapter in m_applicationContext.GetCentralScrutinizerDevices())
             {
                 var item = new DeviceAdapterToolStripMenuItem(centralAdapter, new EventHandler(connectToolStripMenuItem_Click));
                 connectToolStripMenuItem.DropDownItems.Add(item);
@@ -230,11 +230,11 @@ namespace ThunderboltVisualScrutinizer
                 UpdateFormText();
                 UpdateDeviceMenu();
 
-                var scrutinezer = m_applicationContext.GetScrutinizableDevice();
+                var scrutinizer = m_applicationContext.GetScrutinizableDevice();
 
                 // The tree view menu entry is shown only when the device reports the ObjectsTree
                 // capability.
-                if ( scrutinezer.GetCapabilities().Contains(IScrutinizableTypes.ObjectsTree) )
+                if ( scrutinizer.GetCapabilities().Contains(IScrutinizableTypes.ObjectsTree) )
                 {
                     useObjectTreeViewToolStripMenuItem.Visible = true;
                 }
@@ -281,10 +281,10 @@ namespace ThunderboltVisualScrutinizer
 
             // The message box gets a TopMost owner so it appears above other windows even when the
             // form is not focused.
-            var invalidForm = new Form();
-            invalidForm.TopMost = true;
-            MessageBox.Show(invalidForm, deviceName + " Disconnected", messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-            invalidForm.Dispose();
+            var topMostForm = new Form();
+            topMostForm.TopMost = true;
+            MessageBox.Show(topMostForm, deviceName + " Disconnected", messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            topMostForm.Dispose();
 
             
             // DeviceRemoved may be raised off the UI thread, so the disconnect, which touches
@@ -376,7 +376,7 @@ namespace ThunderboltVisualScrutinizer
             }
         }
 
-        private void selectSaveViesDirectoryToolStripMenuItem_Click(object sender, EventArgs e)
+        private void selectSaveViewsDirectoryToolStripMenuItem_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog dialog = new FolderBrowserDialog();
 

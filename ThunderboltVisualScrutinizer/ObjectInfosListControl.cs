@@ -201,7 +201,7 @@ namespace ThunderboltVisualScrutinizer
             RefreshObjectReflections();
         }
 
-        private void sortByByImportanceToolStripButton_Click(object sender, EventArgs e)
+        private void sortByImportanceToolStripButton_Click(object sender, EventArgs e)
         {
             m_objectReflectionsOrder = objectReflectionsOrder.ByImportance;
             RefreshObjectReflections();
@@ -281,7 +281,7 @@ namespace ThunderboltVisualScrutinizer
             saveAllViewsToolStripButton = new System.Windows.Forms.ToolStripButton();
             toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             refreshViewsToolStripButton = new System.Windows.Forms.ToolStripButton();
-            sortByByImportanceToolStripButton = new System.Windows.Forms.ToolStripButton();
+            sortByImportanceToolStripButton = new System.Windows.Forms.ToolStripButton();
             sortByNameAscendingToolStripButton = new System.Windows.Forms.ToolStripButton();
             sortByNameDescendingToolStripButton = new System.Windows.Forms.ToolStripButton();
             toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
@@ -297,7 +297,7 @@ namespace ThunderboltVisualScrutinizer
             // 
             // toolStrip
             // 
-            toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { saveAllViewsToolStripButton, toolStripSeparator3, refreshViewsToolStripButton, sortByByImportanceToolStripButton, sortByNameAscendingToolStripButton, sortByNameDescendingToolStripButton, toolStripSeparator1, toolStripLabel1, clearFilterToolStripButton, filterToolStripTextBox, toolStripSeparator2, chooseBackColorToolStripButton, chooseForeColorToolStripButton });
+            toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { saveAllViewsToolStripButton, toolStripSeparator3, refreshViewsToolStripButton, sortByImportanceToolStripButton, sortByNameAscendingToolStripButton, sortByNameDescendingToolStripButton, toolStripSeparator1, toolStripLabel1, clearFilterToolStripButton, filterToolStripTextBox, toolStripSeparator2, chooseBackColorToolStripButton, chooseForeColorToolStripButton });
             toolStrip.Location = new System.Drawing.Point(0, 0);
             toolStrip.Name = "toolStrip";
             toolStrip.Size = new System.Drawing.Size(450, 25);
@@ -329,15 +329,15 @@ namespace ThunderboltVisualScrutinizer
             refreshViewsToolStripButton.Text = "Refresh Views";
             refreshViewsToolStripButton.Click += refreshViewsToolStripButton_Click;
             // 
-            // sortByByImportanceToolStripButton
+            // sortByImportanceToolStripButton
             // 
-            sortByByImportanceToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            sortByByImportanceToolStripButton.Image = Properties.Resources.SortByType_16x;
-            sortByByImportanceToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            sortByByImportanceToolStripButton.Name = "sortByByImportanceToolStripButton";
-            sortByByImportanceToolStripButton.Size = new System.Drawing.Size(23, 22);
-            sortByByImportanceToolStripButton.Text = "Sort By Importance";
-            sortByByImportanceToolStripButton.Click += sortByByImportanceToolStripButton_Click;
+            sortByImportanceToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            sortByImportanceToolStripButton.Image = Properties.Resources.SortByType_16x;
+            sortByImportanceToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            sortByImportanceToolStripButton.Name = "sortByImportanceToolStripButton";
+            sortByImportanceToolStripButton.Size = new System.Drawing.Size(23, 22);
+            sortByImportanceToolStripButton.Text = "Sort By Importance";
+            sortByImportanceToolStripButton.Click += sortByImportanceToolStripButton_Click;
             // 
             // sortByNameAscendingToolStripButton
             // 
@@ -441,7 +441,7 @@ namespace ThunderboltVisualScrutinizer
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ToolStrip toolStrip;
         private System.Windows.Forms.ToolStripButton refreshViewsToolStripButton;
-        private System.Windows.Forms.ToolStripButton sortByByImportanceToolStripButton;
+        private System.Windows.Forms.ToolStripButton sortByImportanceToolStripButton;
         private System.Windows.Forms.ToolStripButton sortByNameAscendingToolStripButton;
         private System.Windows.Forms.ToolStripButton sortByNameDescendingToolStripButton;
         private System.Windows.Forms.ToolStripLabel toolStripLabel1;

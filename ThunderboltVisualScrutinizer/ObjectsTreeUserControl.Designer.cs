@@ -33,7 +33,7 @@ namespace ThunderboltVisualScrutinizer
             this.saveAllViewsToolStripButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.refreshViewsToolStripButton = new System.Windows.Forms.ToolStripButton();
-            this.sortByByImportanceToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.sortByImportanceToolStripButton = new System.Windows.Forms.ToolStripButton();
             this.sortByNameAscendingToolStripButton = new System.Windows.Forms.ToolStripButton();
             this.sortByNameDescendingToolStripButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
@@ -52,7 +52,7 @@ namespace ThunderboltVisualScrutinizer
             this.saveAllViewsToolStripButton,
             this.toolStripSeparator1,
             this.refreshViewsToolStripButton,
-            this.sortByByImportanceToolStripButton,
+            this.sortByImportanceToolStripButton,
             this.sortByNameAscendingToolStripButton,
             this.sortByNameDescendingToolStripButton,
             this.toolStripSeparator3,
@@ -91,15 +91,15 @@ namespace ThunderboltVisualScrutinizer
             this.refreshViewsToolStripButton.Text = "Refresh Views";
             this.refreshViewsToolStripButton.Click += new System.EventHandler(this.refreshViewsToolStripButton_Click);
             // 
-            // sortByByImportanceToolStripButton
+            // sortByImportanceToolStripButton
             // 
-            this.sortByByImportanceToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.sortByByImportanceToolStripButton.Image = global::ThunderboltVisualScrutinizer.Properties.Resources.SortByType_16x;
-            this.sortByByImportanceToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.sortByByImportanceToolStripButton.Name = "sortByByImportanceToolStripButton";
-            this.sortByByImportanceToolStripButton.Size = new System.Drawing.Size(23, 22);
-            this.sortByByImportanceToolStripButton.Text = "Sort By Importance";
-            this.sortByByImportanceToolStripButton.Click += new System.EventHandler(this.sortByByImportanceToolStripButton_Click);
+            this.sortByImportanceToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.sortByImportanceToolStripButton.Image = global::ThunderboltVisualScrutinizer.Properties.Resources.SortByType_16x;
+            this.sortByImportanceToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.sortByImportanceToolStripButton.Name = "sortByImportanceToolStripButton";
+            this.sortByImportanceToolStripButton.Size = new System.Drawing.Size(23, 22);
+            this.sortByImportanceToolStripButton.Text = "Sort By Importance";
+            this.sortByImportanceToolStripButton.Click += new System.EventHandler(this.sortByImportanceToolStripButton_Click);
             // 
             // sortByNameAscendingToolStripButton
             // 
@@ -203,7 +203,7 @@ namespace ThunderboltVisualScrutinizer
         private System.Windows.Forms.ToolStripButton saveAllViewsToolStripButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripButton refreshViewsToolStripButton;
-        private System.Windows.Forms.ToolStripButton sortByByImportanceToolStripButton;
+        private System.Windows.Forms.ToolStripButton sortByImportanceToolStripButton;
         private System.Windows.Forms.ToolStripButton sortByNameAscendingToolStripButton;
         private System.Windows.Forms.ToolStripButton sortByNameDescendingToolStripButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;

@@ -81,11 +81,11 @@ namespace ThunderboltVisualScrutinizer
                         tree.SortByNameDescending();
                         break;
                 }
-                var tv = new ObjectTreeNodeTreeViewNodeContainer(tree, m_colorSelector, m_fontSelector, m_objectInfoPanel);
-                treeView.Nodes.Add(tv);
+                var rootNode = new ObjectTreeNodeTreeViewNodeContainer(tree, m_colorSelector, m_fontSelector, m_objectInfoPanel);
+                treeView.Nodes.Add(rootNode);
                 treeView.EndUpdate();
                 treeView.Refresh();
-                tv.Expand();
+                rootNode.Expand();
                 treeView.NodeMouseClick += TreeView_NodeMouseClick;
                 treeView.AfterSelect += TreeView_AfterSelect;
                 // Expand-all is remembered across refreshes. Otherwise only the root node is left
@@ -131,7 +131,7 @@ namespace ThunderboltVisualScrutinizer
             RefreshTreeView();
         }
 
-        private void sortByByImportanceToolStripButton_Click(object sender, EventArgs e)
+        private void sortByImportanceToolStripButton_Click(object sender, EventArgs e)
         {
             m_objectReflectionsOrder = objectReflectionsOrder.ByImportance;
             RefreshTreeView();

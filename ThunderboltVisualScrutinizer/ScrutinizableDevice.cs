@@ -116,8 +116,8 @@ namespace ThunderboltVisualScrutinizer
                         var invalids = Path.GetInvalidFileNameChars();
                         // Strips characters Windows rejects in file names, so a location holding
                         // slashes or colons still gives a usable name.
-                        var partOne = new string(fileName.Where(ch => !invalids.Contains(ch)).ToArray());
-                        fileName = path + "\\" + partOne;
+                        var validFileName = new string(fileName.Where(ch => !invalids.Contains(ch)).ToArray());
+                        fileName = path + "\\" + validFileName;
                         using (StreamWriter file = new System.IO.StreamWriter(fileName))
                         {
                             foreach (var i in data)

@@ -58,7 +58,7 @@ public class VisualScrutinizerTests
     public void OneCentralDeviceConnectsWithItsObjectTreeAndDisconnects()
     {
         var context = new ThunderboltVisualScrutinizer.ApplicationContext();
-        var central = context.GetCentralScutinizerDevices();
+        var central = context.GetCentralScrutinizerDevices();
         Assert.Equal(new[] { "Scrutinizable Device (SimulatedThunderboltDriver)" }, central.Select(a => a.GetFullName()));
         Assert.Contains(context.GetStandAloneDevices(), a => a.GetFullName() == "Simulated Scrutinizer Control Device (Root)");
 
@@ -75,7 +75,7 @@ public class VisualScrutinizerTests
     {
         var context = new ThunderboltVisualScrutinizer.ApplicationContext();
         var panel = new Panel();
-        var list = new ObjectInfosListControl(Connect(context, context.GetCentralScutinizerDevices()[0]), Colors, Fonts,
+        var list = new ObjectInfosListControl(Connect(context, context.GetCentralScrutinizerDevices()[0]), Colors, Fonts,
                                               new ObjectInfoPanelWrapper(Colors, Fonts, panel));
         var listBox = Find<ListBox>(list, "objectReflectionsListBox");
         string[] Names() => listBox.Items.Cast<ObjectInfoReflection>().Select(r => r.ToString()).ToArray();
@@ -86,7 +86,7 @@ public class VisualScrutinizerTests
         Click(list, "sortByNameDescendingToolStripButton");
         Assert.Equal(new[] { "SimulatedThunderboltDriver statistics", "Port B link", "Port A link" }, Names());
         Find<ToolStripTextBox>(list, "filterToolStripTextBox").Text = "port";
-        Click(list, "sortByByImportanceToolStripButton");
+        Click(list, "sortByImportanceToolStripButton");
         Assert.Equal(new[] { "Port A link", "Port B link" }, Names());
         Click(list, "clearFilterToolStripButton");
         Assert.Equal(3, Names().Length);
@@ -103,7 +103,7 @@ public class VisualScrutinizerTests
     public void ObjectInfoRefreshesResetsAutoRefreshesSavesAndPopsOut()
     {
         var context = new ThunderboltVisualScrutinizer.ApplicationContext();
-        var device = Connect(context, context.GetCentralScutinizerDevices()[0]);
+        var device = Connect(context, context.GetCentralScrutinizerDevices()[0]);
         var portA = device.GetObjectInfoReflections().Single(r => r.ToString() == "Port A link");
         var info = new ObjectInfoUserControl(portA, Colors, Fonts, true);
         var text = Find<TextBox>(info, "objectInfoTextBox");
@@ -144,7 +144,7 @@ public class VisualScrutinizerTests
     public void SaveAllViewsWritesOneFilePerDriverInImportanceOrder()
     {
         var context = new ThunderboltVisualScrutinizer.ApplicationContext();
-        var device = Connect(context, context.GetCentralScutinizerDevices()[0]);
+        var device = Connect(context, context.GetCentralScrutinizerDevices()[0]);
         var folder = Path.Combine(SaveFolder, "all");
         Directory.CreateDirectory(folder);
         device.SaveAllViews(folder);
@@ -158,7 +158,7 @@ public class VisualScrutinizerTests
     {
         var context = new ThunderboltVisualScrutinizer.ApplicationContext();
         var panel = new Panel();
-        var tree = new ObjectsTreeUserControl(Connect(context, context.GetCentralScutinizerDevices()[0]), Colors, Fonts,
+        var tree = new ObjectsTreeUserControl(Connect(context, context.GetCentralScrutinizerDevices()[0]), Colors, Fonts,
                                               new ObjectInfoPanelWrapper(Colors, Fonts, panel));
         var treeView = Find<TreeView>(tree, "treeView");
         string[] Top() => treeView.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
@@ -190,7 +190,7 @@ public class VisualScrutinizerTests
     public void UnpluggingTheConnectedDeviceRaisesDeviceRemoved()
     {
         var context = new ThunderboltVisualScrutinizer.ApplicationContext();
-        var adapter = context.GetCentralScutinizerDevices()[0];
+        var adapter = context.GetCentralScrutinizerDevices()[0];
         Connect(context, adapter);
         bool removed = false;
         adapter.DeviceRemoved += (sender, e) => removed = true;
@@ -247,7 +247,7 @@ public class VisualScrutinizerTests
             central.Links.Add(new System.Collections.Generic.KeyValuePair<string, string>("SimulatedLink" + i, "Driver" + i));
         try
         {
-            var devices = new ThunderboltVisualScrutinizer.ApplicationContext().GetCentralScutinizerDevices();
+            var devices = new ThunderboltVisualScrutinizer.ApplicationContext().GetCentralScrutinizerDevices();
             Assert.Equal(7, devices.Count);
             Assert.Equal("Scrutinizable Device (Driver5)", devices[6].GetFullName());
         }

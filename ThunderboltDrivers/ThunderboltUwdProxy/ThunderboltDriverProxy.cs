@@ -66,7 +66,7 @@ namespace ThunderboltUwdProxy
 
         public bool GetRtd3PowerResource(ref ulong uniqueId)
         {
-            var control = new tbt_drivers_api_7_7.Rtd3ControlData { m_controlType = (uint)tbt_drivers_api_7_7.Rtd3CtontrolType.GetPower };
+            var control = new tbt_drivers_api_7_7.Rtd3ControlData { m_controlType = (uint)tbt_drivers_api_7_7.Rtd3ControlType.GetPower };
             if (!Exchange(IOCTL_RTD3_CONTROL, control, ref control))
                 return false;
             uniqueId = control.m_uniqueId;
@@ -75,7 +75,7 @@ namespace ThunderboltUwdProxy
 
         public bool ReturnRtd3PowerResource(ulong uniqueId)
         {
-            var control = new tbt_drivers_api_7_7.Rtd3ControlData { m_controlType = (uint)tbt_drivers_api_7_7.Rtd3CtontrolType.ReturnPower, m_uniqueId = uniqueId };
+            var control = new tbt_drivers_api_7_7.Rtd3ControlData { m_controlType = (uint)tbt_drivers_api_7_7.Rtd3ControlType.ReturnPower, m_uniqueId = uniqueId };
             return Exchange(IOCTL_RTD3_CONTROL, control, ref control);
         }
 

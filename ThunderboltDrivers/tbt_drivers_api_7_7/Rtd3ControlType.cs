@@ -1,6 +1,6 @@
 namespace tbt_drivers_api_7_7
 {
-    internal enum Rtd3CtontrolType
+    internal enum Rtd3ControlType
     {
         /// <summary>
         /// Explicit values are part of the driver contract, so reordering or inserting members must
