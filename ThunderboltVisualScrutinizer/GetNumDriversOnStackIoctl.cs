@@ -31,7 +31,6 @@ namespace ThunderboltVisualScrutinizer
                 return 0;
             }
             IOCTL_DBG_GET_NUM_DRIVERS_ON_STACK_OUTPUT output =
-                (IOCTL_DBG_GET_NUM_DRIVERS_ON_STACK_OUTPUT)
                 Marshal.PtrToStructure<IOCTL_DBG_GET_NUM_DRIVERS_ON_STACK_OUTPUT>(outputBuffer);
             Marshal.FreeHGlobal(outputBuffer);
 

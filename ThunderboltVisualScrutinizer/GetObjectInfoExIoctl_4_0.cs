@@ -29,7 +29,7 @@ namespace ThunderboltVisualScrutinizer
 
             IOCTL_RETRIEVE_OBJECT_INFO_INPUT_HEADER_EX inputHeader;
             inputHeader.version = m_version;
-            inputHeader.format = 0;
+            inputHeader.format = (uint)drivers_debug_api.SerializationType.Text;
             inputHeader.routeLength = (UInt64)arr.Length;
             inputHeader.reserved_0 = 0;
             if (retrieveSubInfos)

@@ -28,7 +28,7 @@ namespace ThunderboltVisualScrutinizer
 
             IOCTL_RETRIEVE_OBJECT_INFO_INPUT_HEADER header = new IOCTL_RETRIEVE_OBJECT_INFO_INPUT_HEADER();
 
-            header.format = 0;
+            header.format = (uint)SerializationType.Text;
             header.routeLength = (UInt64)routeFlat.Length;
             header.driverPositionInStack = this.m_driverPosition;
             header.reset = 0;

@@ -29,7 +29,7 @@ namespace ThunderboltVisualScrutinizer
 
             IOCTL_RETRIEVE_OBJECT_INFO_INPUT_HEADER inputHeader;
             inputHeader.version = m_version;
-            inputHeader.format = 0;
+            inputHeader.format = (uint)SerializationType.Text;
             inputHeader.routeLength = (UInt64)arr.Length;
             inputHeader.driverPositionInStack = m_driverPosition;
             // Reset is 0 so this call only reads the object info.

@@ -27,7 +27,7 @@ namespace ThunderboltVisualScrutinizer
 
             IOCTL_RETRIEVE_OBJECT_INFO_INPUT_HEADER inputHeader;
             inputHeader.version = m_version;
-            inputHeader.format = 0;
+            inputHeader.format = (uint)SerializationType.Text;
             inputHeader.routeLength = (UInt64)arr.Length;
             inputHeader.reserved_0 = 0;
             inputHeader.reset = 0;

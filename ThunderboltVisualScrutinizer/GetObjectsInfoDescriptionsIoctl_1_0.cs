@@ -23,7 +23,7 @@ namespace ThunderboltVisualScrutinizer
             IOCTL_RETRIEVE_OBJECTS_INFO_DESCRIPTIONS_INPUT_HEADER input = new IOCTL_RETRIEVE_OBJECTS_INFO_DESCRIPTIONS_INPUT_HEADER();
             input.driverPositionInStack = m_driverPosition;
             // The request always asks for format 0.
-            input.format = 0;
+            input.format = (uint)SerializationType.Text;
             IntPtr inputBuffer = Marshal.AllocHGlobal(Marshal.SizeOf(input));
             Marshal.StructureToPtr(input, inputBuffer, false);
             // Descriptions can be large, so the first attempt uses 16 KiB to make a resize round

@@ -27,7 +27,7 @@ namespace ThunderboltVisualScrutinizer
             IOCTL_RETRIEVE_OBJECTS_INFO_DESCRIPTIONS_INPUT_HEADER inputHeader;
             inputHeader.driverPositionInStack = m_driverPosition;
             inputHeader.version = m_version;
-            inputHeader.format = 0;
+            inputHeader.format = (uint)SerializationType.Text;
             inputHeader.token = m_token;
             inputHeader.reserved = 0;
             // Buffer is sized to the header alone since this request has no trailing data.

@@ -25,7 +25,7 @@ namespace ThunderboltVisualScrutinizer
             IOCTL_RETRIEVE_OBJECTS_INFO_DESCRIPTIONS_INPUT_HEADER inputHeader;
             inputHeader.reserved_0 = 0;
             inputHeader.version = m_version;
-            inputHeader.format = 0;
+            inputHeader.format = (uint)SerializationType.Text;
             inputHeader.token = m_token;
             inputHeader.reserved = 0;
             // Input is the header alone; its size is also the length passed on.

@@ -24,7 +24,7 @@ namespace ThunderboltVisualScrutinizer
             IOCTL_RETRIEVE_OBJECTS_TREE_DESCRIPTION_INPUT inputHeader;
             inputHeader.reserved_0 = 0;
             inputHeader.version = m_version;
-            inputHeader.format = 0;
+            inputHeader.format = (uint)drivers_debug_api.SerializationType.Text;
             inputHeader.token = m_token;
             inputHeader.reserved = 0;
             // The input is exactly one header structure, with no trailing data.

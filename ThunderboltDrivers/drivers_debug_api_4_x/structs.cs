@@ -1,3 +1,0 @@
-namespace drivers_debug_api_4_x
-{
-}
