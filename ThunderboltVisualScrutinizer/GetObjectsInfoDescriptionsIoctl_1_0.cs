@@ -22,7 +22,7 @@ namespace ThunderboltVisualScrutinizer
         {
             IOCTL_RETRIEVE_OBJECTS_INFO_DESCRIPTIONS_INPUT_HEADER input = new IOCTL_RETRIEVE_OBJECTS_INFO_DESCRIPTIONS_INPUT_HEADER();
             input.driverPositionInStack = m_driverPosition;
-            // The request always asks for format 0.
+            // The request always asks for the text format.
             input.format = (uint)SerializationType.Text;
             IntPtr inputBuffer = Marshal.AllocHGlobal(Marshal.SizeOf(input));
             Marshal.StructureToPtr(input, inputBuffer, false);
