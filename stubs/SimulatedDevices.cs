@@ -42,7 +42,6 @@ namespace ThunderboltStubs
         public const int ERROR_INSUFFICIENT_BUFFER = 122;
         public const int ERROR_NO_MORE_ITEMS = 259;
         public const int ERROR_ACCESS_DENIED = 5;
-        public const int CM_NOTIFY_ACTION_DEVICEREMOVECOMPLETE = 5;
 
         private static readonly object s_lock = new object();
         private static readonly List<SimulatedDevice> s_devices = new List<SimulatedDevice>();
@@ -91,7 +90,7 @@ namespace ThunderboltStubs
                 callbacks = s_notifications.Values.Where(n => n.Key == device).Select(n => n.Value).ToList();
             }
             foreach (var callback in callbacks)
-                callback(CM_NOTIFY_ACTION_DEVICEREMOVECOMPLETE);
+                callback(ThunderboltDesktopDeviceAdapter.NativeMethods.CM_NOTIFY_ACTION_DEVICEREMOVECOMPLETE);
         }
 
         private static IntPtr NewHandle() => new IntPtr(++s_nextHandle);
